@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class BossEffectShotExecBall : MonoBehaviour
+{
+	public float Accel = 0;
+	public float MaxVel = 0;
+
+	Vector3 mVel = Vector3.zero;
+
+	// Use this for initialization
+	void Start()
+	{
+	}
+
+	// Update is called once per frame
+	void Update()
+	{
+		Vector3 dir = (transform.forward - 0.5f * transform.up).normalized;
+		mVel += Accel * Time.deltaTime * dir;
+		mVel.x = Mathf.Min(mVel.x, MaxVel);
+		mVel.y = Mathf.Min(mVel.y, MaxVel);
+		mVel.z = Mathf.Min(mVel.z, MaxVel);
+		Vector3 endPos = transform.position + mVel;
+		transform.position = endPos;
+	}
+}

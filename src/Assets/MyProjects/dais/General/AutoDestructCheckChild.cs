@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class AutoDestructCheckChild : MonoBehaviour
+{
+	void Update()
+	{
+		if (gameObject.transform.childCount > 0)
+		{
+			return;
+		}
+		
+		Destroy(gameObject);
+	}
+}
