@@ -96,7 +96,7 @@ public class CSeqMap : MonoBehaviour {
 				if(tTypes[i] == 0 ){
 					continue;
 				}
-				if( i == (int)DB.Enemy.Type.CandlePseudo ){
+				if( i == (int)DB.Enemy.Type.Boss ){
 					RitsuLog.Inst.Add ( Message.Type.BossCount );
 				}else{
 					RitsuLog.Inst.Add ( Message.Type.EnemyCount , DB.Enemy.GetName ( (DB.Enemy.Type)(i) ), tTypes[i].ToString() );

@@ -75,7 +75,7 @@ public class RinasPipe : MonoBehaviour {
 		}
 	}
 
-	public void Exec( bool iIsHyper, bool iIsHiSpeed ) {
+	public void Exec( bool iIsHyper, bool iIsHiSpeed = false ) {
 		mActive = true;
 		var speed = AnimSpeed;
 		if(iIsHiSpeed) {

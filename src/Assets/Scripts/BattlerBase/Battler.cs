@@ -897,7 +897,7 @@ public class Battler
 				kind = Message.Type.CommandEnemy;
 			}
 			if ((Belong == BelongType.Player || ScoutedLevel == ScoutedType.ShowTarget)
-			    && Targets.Count == 1 && NextAction.Target == TargetType.Target)
+			    && Targets.Count == 1 && NextAction.Target == TargetType.Solo)
 			{
 				var kindTarget = Message.Type.CommandTargetPlayer;
 				if (Targets[0].Belong != BelongType.Player)

@@ -21,6 +21,7 @@ public class EffectManager : MonoBehaviour
         Smoke,
         SmokeAround,
         Scratch2R,
+        NakanoFlush,
     };
 
     static Dictionary<EffectType, GameObject> mEffects = new Dictionary<EffectType, GameObject>();
@@ -41,6 +42,7 @@ public class EffectManager : MonoBehaviour
     public GameObject Smoke;
     public GameObject SmokeAround;
     public GameObject Scratch2R;
+    public GameObject NakanoFlush;
 
     void Start()
     {
@@ -61,6 +63,7 @@ public class EffectManager : MonoBehaviour
         mEffects.Add(EffectType.Smoke, Smoke);
         mEffects.Add(EffectType.SmokeAround, SmokeAround);
         mEffects.Add(EffectType.Scratch2R, Scratch2R);
+        mEffects.Add(EffectType.NakanoFlush, NakanoFlush);
     }
 
     void Update()
@@ -82,6 +85,11 @@ public class EffectManager : MonoBehaviour
     }
 
 
+    public static GameObject Create(string iEffectName, Vector3 iPos)
+    {
+        GameObject go = Resources.Load<GameObject>(iEffectName);
+        return Create(iEffectName, iPos, go ? go.transform.rotation : Quaternion.identity);
+    }
     public static GameObject Create(string iEffectName, Vector3 iPos, Quaternion iRot)
     {
 

@@ -50,7 +50,7 @@ public class CameraManager : MonoBehaviour {
         transform.position = pos;
 	}
 
-	public void Shake( ShakeTimeType iType , ShakeDir iDir , float iRate ){
+	public void Shake( ShakeTimeType iType , ShakeDir iDir , float iRate = 1.0f ){
 		IsShaking = true;
 		mShakeRest = mShakeTime = ShakeTimes[(int)iType];
 		mDir = iDir;

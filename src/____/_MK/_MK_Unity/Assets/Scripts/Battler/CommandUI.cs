@@ -193,7 +193,7 @@ public class CommandUI : MonoBehaviour
             vt.help = iBattler.InstanceName;
 
             // レベル0観察
-            if (iBattler.ScoutedLevel >= Battler.ScoutedType.Level0)
+            if (iBattler.ScoutedLevel >= Battler.ScoutedType.ShowHP)
             {
                 if (iBattler.MHP < 20)
                 {
@@ -211,7 +211,7 @@ public class CommandUI : MonoBehaviour
             }
             
             // レベル1観察
-            if (iBattler.ScoutedLevel >= Battler.ScoutedType.Level1)
+            if (iBattler.ScoutedLevel >= Battler.ScoutedType.ShowTarget)
             {
                 vt.help += Message.Get(Message.Type.HelpTarget);
                 vt.help += "[db9f37]";
