@@ -197,7 +197,10 @@ namespace UnityEngine
 
 		internal static void LogException(Exception e)
 		{
-			Output("[exception] " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+			var frames = new List<string>();
+			foreach (string line in (e.StackTrace ?? string.Empty).Split('\n'))
+				if (line.Contains(" in ") && frames.Count < 4) frames.Add(line.TrimEnd());
+			Output("[exception] " + e.GetType().Name + ": " + e.Message + (frames.Count > 0 ? "\n" + string.Join("\n", frames) : ""));
 		}
 
 		// ---------------------------------------------------------------- coroutines

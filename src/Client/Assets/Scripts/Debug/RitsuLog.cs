@@ -41,7 +41,7 @@ public class RitsuLog : MonoBehaviour
 		int r = (int)(255 * c.r);
 		int g = (int)(255 * c.g);
 		int b = (int)(255 * c.b);
-		sb.AppendFormat("{0:X}{1:X}{2:X}", r, g, b);
+		sb.AppendFormat("{0:X2}{1:X2}{2:X2}", r, g, b);
 		sb.Append(']');
 		return sb.ToString();
 	}
