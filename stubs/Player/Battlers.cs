@@ -120,7 +120,7 @@ namespace Player
 					f.SetValue(action, c);
 				}
 				else if (f.FieldType == typeof(GameObject) && f.GetValue(action) == null)
-					f.SetValue(action, Build.Prefab(f.Name, p => p.AddComponent<ParticleSystem>().loop = false));
+					f.SetValue(action, Effects.Burst(f.Name));
 				else if (f.FieldType == typeof(Texture)) f.SetValue(action, new Texture { name = f.Name });
 				else if (f.FieldType == typeof(Material)) f.SetValue(action, new Material(Shader.Find("Toon")) { name = f.Name });
 			}

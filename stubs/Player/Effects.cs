@@ -58,6 +58,17 @@ namespace Player
 				Engine.RegisterResource("Effect/" + path, Make);
 		}
 
+		/// <summary>Effects that their callers keep and end themselves: they loop until then.</summary>
+		static readonly System.Collections.Generic.HashSet<string> Held = new System.Collections.Generic.HashSet<string>
+		{
+			"Boss/BossDeadGround", "Boss/BossDeadParticleEmitter", "Boss/BossLiner", "Boss/ChargeReadyBossGround",
+			"Boss/Shot2ExecBossBall", "Boss/Shot2ReadyBossBall", "Boss/Shot2ReadyBossCloud", "Boss/ShotExecBossBall",
+			"Boss/ShotReadyBossBall", "Boss/SmokeAroundBossP", "Rin/ChargeReady", "Rin/KemuriMove", "Rin/KickCharge",
+			"Rin/Shot2/Exec/Beam/BeamSet", "Rin/Shot2/KemuriWhiffle", "Rin/Shot2/ReadyAround", "Rina/RinasPipe",
+			"Ritsu/RitsuAround", "Ritsu/RitsuAroundLittle", "Ritsu/RitsuAura", "Ritsu/RitsuAuraL", "Ritsu/RitsuHealCharge",
+			"Ritsu/RitsuLastHealAround", "Ritsu/RitsuShield", "Common/UI3D/TargetLine", "Rin/ChargeFill", "Rin/ChargeFill2",
+		};
+
 		/// <summary>The effects whose callers fetch components: what each carries.</summary>
 		static readonly System.Collections.Generic.Dictionary<string, System.Action<GameObject>> Specials =
 			new System.Collections.Generic.Dictionary<string, System.Action<GameObject>>
@@ -73,7 +84,7 @@ namespace Player
 			{ "Ritsu/RitsuAroundExecute", go =>
 				{
 					Renderer(go, "_TintColor");
-					go.AddComponent<EffectRitsuAroundExecure>().Effect = Build.Prefab("RitsuCharge", c => Particles(c));
+					go.AddComponent<EffectRitsuAroundExecure>().Effect = Burst("RitsuCharge");
 				} },
 			{ "Ritsu/RitsuHealLine", HealLine },
 			{ "Ritsu/RitsuHealLineLast", HealLine },
@@ -92,15 +103,15 @@ namespace Player
 				{
 					go.AddComponent<TrailRenderer>().time = 0.3f;
 					var shot = go.AddComponent<EffectRinaShot1>();
-					shot.PrefabBirth = Build.Prefab("Birth", c => Particles(c));
-					shot.PrefabTurn = Build.Prefab("Turn", c => Particles(c));
+					shot.PrefabBirth = Burst("Birth");
+					shot.PrefabTurn = Burst("Turn");
 				} },
 			{ "Rina/RinaHand", go =>
 				{
 					go.AddComponent<TrailRenderer>().time = 0.3f;
 					var hand = go.AddComponent<RinaHand>();
-					hand.PrefabBirth = Build.Prefab("Birth", c => Particles(c));
-					hand.PrefabTurn = Build.Prefab("Turn", c => Particles(c));
+					hand.PrefabBirth = Burst("Birth");
+					hand.PrefabTurn = Burst("Turn");
 					hand.MatHand = Renderer(go, "_TintColor");
 					hand.MatTail = new Material(Shader.Find("Particles/Additive")) { name = "Tail" };
 				} },
@@ -110,7 +121,7 @@ namespace Player
 		{
 			var line = go.AddComponent<EffectHealLine>();
 			line.ParticleLine = Particles(Build.Obj("Line", go.transform));
-			line.FirstEffect = Build.Prefab("First", c => Particles(c));
+			line.FirstEffect = Burst("First");
 		}
 
 		/// <summary>A renderer with a material holding the colour or texture property; returns the material.</summary>
@@ -126,14 +137,14 @@ namespace Player
 		/// <summary>EffectManager's prefabs, one per EffectType.</summary>
 		public static void FillManager(EffectManager m)
 		{
-			m.ShakeCamera = Prefab("ShakeCamera", go => go.AddComponent<CameraShaker>());
+			m.ShakeCamera = Build.Prefab("ShakeCamera", go => go.AddComponent<CameraShaker>());
 			m.EffectHit = Prefab("EffectHit", null);
 			m.SparkGround = Prefab("SparkGround", null);
 			m.EnemyShotCircle = Prefab("EnemyShotCircle", null);
 			m.EnemyBurstBlock = Prefab("EnemyBurstBlock", null);
 			m.EnemyBurst = Prefab("EnemyBurst", go =>
 				Build.Obj("Emitter", go.transform).AddComponent<EffectEmitter>().Prefab = m.EnemyBurstBlock);
-			m.EffectEnemyABColorChanger = Prefab("EffectEnemyABColorChanger", go => go.AddComponent<EffectEnemyABColorChanger>());
+			m.EffectEnemyABColorChanger = Build.Prefab("EffectEnemyABColorChanger", go => go.AddComponent<EffectEnemyABColorChanger>());
 			m.EnemyCAttackShock = Prefab("EnemyCAttackShock", null);
 			m.EnemyCLanding = Prefab("EnemyCLanding", null);
 			m.EnemyCShotRing = Prefab("EnemyCShotRing", null);
@@ -146,10 +157,13 @@ namespace Player
 			m.NakanoFlush = Prefab("NakanoFlush", go => Child(go, "Flush"));
 		}
 
+		/// <summary>A particle effect that ends itself (AutoDestruct), with what fill adds.</summary>
 		static GameObject Prefab(string name, System.Action<GameObject> fill)
 		{
-			return Build.Prefab(name, go => { Particles(go); if (fill != null) fill(go); });
+			return Build.Prefab(name, go => { Particles(go); go.AddComponent<AutoDestruct>(); if (fill != null) fill(go); });
 		}
+
+		public static GameObject Burst(string name) { return Prefab(name, null); }
 
 		static void Child(GameObject go, string name) { Particles(Build.Obj(name, go.transform)); }
 
@@ -166,7 +180,8 @@ namespace Player
 		static Object Make(string path)
 		{
 			var go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-			Particles(go);
+			Particles(go).loop = Held.Contains(path.Substring("Effect/".Length));
+			if (!Held.Contains(path.Substring("Effect/".Length))) go.AddComponent<AutoDestruct>();
 			System.Action<GameObject> fill;
 			if (Specials.TryGetValue(path.Substring("Effect/".Length), out fill)) fill(go);
 			return go;

@@ -14,12 +14,20 @@ namespace Player
 			return Player.Build.Obj(name, parent, x, y, z);
 		}
 
-		/// <summary>A UI window that opens and closes by animation.</summary>
+		/// <summary>A UI window that opens (its height scales from 0 to 1) and closes (from 1 to 0) by animation.</summary>
 		static GameObject Window(string name, Transform parent, float x, float y, params object[] clips)
 		{
 			var go = Obj(name, parent, x, y);
-			Player.Build.Anim(go, clips.Length > 0 ? clips : new object[] { "Open", 0.3f, "Close", 0.3f });
+			var anim = Player.Build.Anim(go, clips.Length > 0 ? clips : new object[] { "Open", 0.3f, "Close", 0.3f });
+			Scale(anim, "Open", 0, 1);
+			Scale(anim, "Close", 1, 0);
 			return go;
+		}
+
+		static void Scale(Animation anim, string clip, float from, float to)
+		{
+			AnimationState s = anim[clip];
+			if (s != null) s.clip.SetCurve("", typeof(Transform), "m_LocalScale.y", new AnimationCurve(new Keyframe(0, from), new Keyframe(s.length, to)));
 		}
 
 		static void Build()
@@ -239,8 +247,8 @@ namespace Player
 			cui.TitleLabel = Player.Build.Label(root.transform, "Title", string.Empty, 0, 40);
 			cui.BGTrans = Obj("BG", root.transform).transform;
 			cui.BGTrans.gameObject.AddComponent<UISprite>();
-			cui.Labels = new UILabel[4];
-			for (int i = 0; i < 4; i++)
+			cui.Labels = new UILabel[5];
+			for (int i = 0; i < cui.Labels.Length; i++)
 			{
 				var button = Obj("Row" + i, root.transform, 0, -(i * 52f + 26f));
 				button.AddComponent<BoxCollider>().size = new Vector3(256, 52, 1);

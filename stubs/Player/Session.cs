@@ -75,8 +75,7 @@ namespace Player
 
 		void HoverOn(GameObject button)
 		{
-			if (mHovered == button) return;
-			if (mHovered != null) mHovered.SendMessage("OnHover", false);
+			if (mHovered != null && mHovered != button) mHovered.SendMessage("OnHover", false);
 			mHovered = button;
 			button.SendMessage("OnHover", true);
 		}
@@ -101,7 +100,7 @@ namespace Player
 			return null;
 		}
 
-		/// <summary>Active, enabled labels with text whose colour and panels are not fully transparent.</summary>
+		/// <summary>Active, enabled labels with text, not scaled to nothing, whose colour and panels are not fully transparent.</summary>
 		public static List<UILabel> VisibleLabels()
 		{
 			var list = new List<UILabel>();
@@ -110,6 +109,8 @@ namespace Player
 				var label = go.GetComponent<UILabel>();
 				if (label == null || !label.enabled || !go.activeInHierarchy || Strip(label.text).Trim().Length == 0) continue;
 				float alpha = label.color.a;
+				Vector3 scale = go.transform.lossyScale;
+				if (Mathf.Abs(scale.x) < 0.01f || Mathf.Abs(scale.y) < 0.01f) continue;
 				for (Transform t = go.transform; t != null; t = t.parent)
 				{
 					var panel = t.GetComponent<UIPanel>();

@@ -11,14 +11,45 @@ namespace UnityEngine
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
-	/// <summary>A named clip with a length; it holds no curves (the art is not in the project).</summary>
+	/// <summary>A named clip with a length, and the curves set on it: a Transform's m_LocalScale or
+	/// m_LocalPosition axis, or a float field or property of a component, on the object or a child by path.</summary>
 	public class AnimationClip : Object
 	{
 		public float length;
 		public float frameRate = 30f;
 		public WrapMode wrapMode;
+		internal readonly List<KeyValuePair<string[], AnimationCurve>> mCurves = new List<KeyValuePair<string[], AnimationCurve>>();
 		public AnimationClip() { }
 		public AnimationClip(string name, float length) { this.name = name; this.length = length; }
+
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			mCurves.Add(new KeyValuePair<string[], AnimationCurve>(new[] { relativePath, type.AssemblyQualifiedName, propertyName }, curve));
+		}
+
+		internal void Sample(GameObject root, float time)
+		{
+			foreach (var c in mCurves)
+			{
+				Transform t = c.Key[0].Length == 0 ? root.transform : root.transform.Find(c.Key[0]);
+				Component target = t != null ? t.GetComponent(Type.GetType(c.Key[1])) : null;
+				if (target == null) continue;
+				float v = c.Value.Evaluate(time);
+				string prop = c.Key[2];
+				if (target is Transform && prop.StartsWith("m_Local"))
+				{
+					int axis = prop[prop.Length - 1] - 'x';
+					Vector3 vec = prop.StartsWith("m_LocalScale") ? t.localScale : t.localPosition;
+					vec[axis] = v;
+					if (prop.StartsWith("m_LocalScale")) t.localScale = vec; else t.localPosition = vec;
+					continue;
+				}
+				var f = target.GetType().GetField(prop);
+				if (f != null) { f.SetValue(target, v); continue; }
+				var p = target.GetType().GetProperty(prop);
+				if (p != null) p.SetValue(target, v);
+			}
+		}
 	}
 
 	public class AnimationState
@@ -106,7 +137,10 @@ namespace UnityEngine
 				if (!s.enabled) continue;
 				s.time += dt * s.speed;
 				WrapMode w = s.wrapMode == WrapMode.Default ? s.clip.wrapMode : s.wrapMode;
-				if ((w == WrapMode.Default || w == WrapMode.Once) && (s.time >= s.length || s.time < 0))
+				bool ends = (w == WrapMode.Default || w == WrapMode.Once) && (s.time >= s.length || s.time < 0);
+				float t = w == WrapMode.Loop && s.length > 0 ? ((s.time % s.length) + s.length) % s.length : Mathf.Clamp(s.time, 0, s.length);
+				s.clip.Sample(gameObject, t);
+				if (ends)
 				{
 					s.enabled = false;
 					s.time = 0;

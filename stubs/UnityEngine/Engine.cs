@@ -28,7 +28,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> sScenes = new Dictionary<string, Action>();
 		static readonly Dictionary<string, Func<string, Object>> sResourceMakers = new Dictionary<string, Func<string, Object>>();
 		static readonly Dictionary<string, Object> sResources = new Dictionary<string, Object>();
-		static readonly Dictionary<string, MethodInfo> sMessages = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> sMessages = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 		static readonly List<KeyValuePair<FieldInfo, object>> sStatics = new List<KeyValuePair<FieldInfo, object>>();
 		internal static string sPendingScene;
 		static bool sLoading;
@@ -167,20 +167,26 @@ namespace UnityEngine
 
 		static void Call(MonoBehaviour mb, string message)
 		{
-			MethodInfo m = FindMessage(mb.GetType(), message, false);
-			if (m == null || mb.mDestroyed) return;
-			try
+			if (mb.mDestroyed) return;
+			if (mb.mCalls == null) mb.mCalls = new Dictionary<string, Action>();
+			Action call;
+			if (!mb.mCalls.TryGetValue(message, out call))
 			{
-				object r = m.Invoke(mb, null);
-				if (r is IEnumerator) StartCoroutine(mb, (IEnumerator)r, message);
+				MethodInfo m = FindMessage(mb.GetType(), message, false);
+				if (m != null && m.ReturnType == typeof(void)) call = (Action)Delegate.CreateDelegate(typeof(Action), mb, m);
+				else if (m != null) call = () => { var r = m.Invoke(mb, null) as IEnumerator; if (r != null) StartCoroutine(mb, r, message); };
+				mb.mCalls[message] = call;
 			}
+			if (call == null) return;
+			try { call(); }
 			catch (TargetInvocationException e) { LogException(e.InnerException); }
+			catch (Exception e) { LogException(e); }
 		}
 
 		/// <summary>A message method as Unity finds it: declared on the script's class or a base class, public or not.</summary>
 		internal static MethodInfo FindMessage(Type type, string name, bool withArgument)
 		{
-			string key = type.FullName + "." + name + (withArgument ? "/1" : "/0");
+			var key = new KeyValuePair<Type, string>(type, withArgument ? name + "/1" : name);
 			MethodInfo found;
 			if (sMessages.TryGetValue(key, out found)) return found;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)

@@ -36,7 +36,7 @@ public class BattlerEnemyA : Battler
         var aCommand = CommandType.EnemyAttack;
         var aTargets = BattleSequencer.Inst.GetAttackableBattlers(this, ActionInfo.Get(aCommand));
         var aCommandTargets = new List<Battler>();
-        int aTargetIndex = Random.Range(0, aTargets.Count - 1);
+        int aTargetIndex = Random.Range(0, aTargets.Count);
         if (DebugBattle.Inst.凛狙い) { aTargetIndex = 0; }
         aCommandTargets.Add(aTargets[aTargetIndex]);
         DecideCommand(ActionInfo.Get(aCommand), aCommandTargets.ToArray());

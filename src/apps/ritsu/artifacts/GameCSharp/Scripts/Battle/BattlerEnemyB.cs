@@ -38,7 +38,7 @@ public class BattlerEnemyB : Battler
         var aCommandTargets = new List<Battler>();
         // 前衛がいたら差し替え
         var aFrontExist = BattleSequencer.Inst.Enemies.Exists(b => b.Formation == FormationType.Front);
-        var aTargetIndex = Random.Range(0, aTargets.Count - 1);
+        var aTargetIndex = Random.Range(0, aTargets.Count);
         aCommandTargets.Add(aTargets[aTargetIndex]);
         if (aTargets[aTargetIndex].Formation == FormationType.Front)
         {

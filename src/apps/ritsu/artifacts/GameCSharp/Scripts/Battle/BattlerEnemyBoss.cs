@@ -77,7 +77,7 @@ public class BattlerEnemyBoss : Battler
                 }
             }
 
-            int aTargetIndex = Random.Range(0, aAttackTargets.Count - 1);
+            int aTargetIndex = Random.Range(0, aAttackTargets.Count);
             if (aRinExec) { aTargetIndex = aAttackTargets.Count - 1;}
             if (DebugBattle.Inst.凛狙い) { aTargetIndex = 0; }
             aTarget = aAttackTargets[aTargetIndex];

@@ -57,7 +57,7 @@ public class BattlerEnemyLarge : Battler
                 aCommand = CommandType.EnemyLargeAttack;
             }
         }
-        int aTargetIndex = Random.Range(0, aTargets.Count - 1);
+        int aTargetIndex = Random.Range(0, aTargets.Count);
         if(aRinExec){aTargetIndex = aTargets.Count - 1;}
         if (DebugBattle.Inst.凛狙い) { aTargetIndex = 0; }
         aCommandTargets.Add(aTargets[aTargetIndex]);
