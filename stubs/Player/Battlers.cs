@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Player
 {
-	static class Battlers
+	static partial class Battlers
 	{
 		const string Humanoid = "Armature/base/ctl_Arm_R,Armature/base/ctr_Arm_L,Armature/base/ctl_Leg_R,Armature/base/Ctr_Leg_L,"
 			+ "Armature/base/hips/spine/ribs/neck/head,"
@@ -54,16 +54,8 @@ namespace Player
 				+ "ActionEnemyCReadyShot,ActionEnemyCShot,ActionEnemyCReturnShot,ActionEnemyCDamage,ActionEnemyCDead");
 		}
 
-		public static GameObject EnemyBoss()
-		{
-			return Make("EnemyBoss", "Armature/Bone_014,Armature/boss/EnemyBossL,Armature/boss/EnemyBossR,Armature/boss/EyeMove",
-				"ActionBossEntry,ActionBossStart,ActionBossStand,ActionBossAttackReady,ActionBossAttackExec,ActionBossAttackReturn,"
-				+ "ActionBossShotReady,ActionBossShotExec,ActionBossShotReturn,ActionBossChargeReady,ActionBossChargeExec,"
-				+ "ActionBossShot2Ready,ActionBossShot2Exec,ActionBossShot2Return,ActionBossDamage,ActionBossDead");
-		}
-
 		/// <summary>Motions that rest (the bottom of the animation stack) loop.</summary>
-		static bool Loops(string motion)
+		internal static bool Loops(string motion)
 		{
 			return motion.EndsWith("Stand") || motion.Contains("Win") && !motion.Contains("WinToReady");
 		}

@@ -184,6 +184,7 @@ namespace Player
 			if (!Held.Contains(path.Substring("Effect/".Length))) go.AddComponent<AutoDestruct>();
 			System.Action<GameObject> fill;
 			if (Specials.TryGetValue(path.Substring("Effect/".Length), out fill)) fill(go);
+			if (BossEffects.Specials.TryGetValue(path.Substring("Effect/".Length), out fill)) fill(go);
 			return go;
 		}
 	}
