@@ -9,6 +9,9 @@ namespace Player
 	{
 		public static void Register() { Engine.RegisterScene("main", Build); }
 
+		/// <summary>The debug switches among the inspector values (the Player's --debug); off by default.</summary>
+		public static bool DebugSwitches;
+
 		static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
 		{
 			return Player.Build.Obj(name, parent, x, y, z);
@@ -212,6 +215,12 @@ namespace Player
 
 			gs.ClearResult = ClearResult(game, ui.transform);
 			gs.Thanks = Thanks(game, ui.transform, new[] { statuses[0], statuses[1], statuses[2], progressBar });
+
+			// デバッグ
+			gs.dDebug = debug.Visible = battle.GetComponent<LogViewer>().Visible = DebugSwitches;
+			cm.dDebug = fade.GetComponent<FadeMask>().dDebug = ui.GetComponentInChildren<global::RitsuLog>().dDebug = DebugSwitches;
+			foreach (StatusManager sm in managers) sm.dDebug = DebugSwitches;
+			foreach (BossDamageSmoke smoke in bs.PrefabEnemyBoss.GetComponentsInChildren<BossDamageSmoke>(true)) smoke.dDebug = DebugSwitches;
 		}
 
 		static StatusManager Status(GameObject window)

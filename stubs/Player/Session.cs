@@ -15,7 +15,8 @@ namespace Player
 		public Action<string> Echo;
 		GameObject mHovered;
 
-		public Session(int seed, string prefsPath)
+		/// <summary>A new run; debug turns on the main scene's debug switches (the Player's --debug).</summary>
+		public Session(int seed, string prefsPath, bool debug = false)
 		{
 			Engine.Output = line => { Output.Add(line); if (Echo != null) Echo(line); };
 			Engine.PlayerPrefsPath = prefsPath;
@@ -24,6 +25,8 @@ namespace Player
 			Sounds.Register();
 			TitleScene.Register();
 			MainScene.Register();
+			MainScene.DebugSwitches = debug;
+			ToolsScene.Register();
 		}
 
 		public void Start(string scene) { Engine.LoadScene(scene); }
@@ -32,10 +35,19 @@ namespace Player
 		public void RightClick() { Engine.PressMouse(1, Input.mousePosition); Engine.Frame(); }
 
 		/// <summary>Hovers and clicks the button whose visible label starts with the text (the NGUI object with the
-		/// collider at or above the label), or else the IMGUI button or toggle with that caption. False if there is none.</summary>
+		/// collider at or above the label), or else the IMGUI button or toggle with that caption, or else the button
+		/// whose label holds the text (the touch point put on it), or else presses the left mouse button over the
+		/// object of that name with a box collider, as the main camera sees it. False if there is none.</summary>
 		public bool Click(string text)
 		{
-			GameObject button = FindButton(text);
+			GameObject button = FindButton(text, false);
+			if (button == null && HasCaption(text))
+			{
+				Engine.ClickGUI(text);
+				Engine.Frame();
+				return true;
+			}
+			if (button == null) button = FindButton(text, true);
 			if (button != null)
 			{
 				HoverOn(button);
@@ -44,15 +56,16 @@ namespace Player
 				Engine.Frame();
 				return true;
 			}
-			if (!HasCaption(text)) return false;
-			Engine.ClickGUI(text);
+			GameObject target = GameObject.Find(text);
+			if (target == null || target.GetComponent<BoxCollider>() == null || Camera.main == null) return false;
+			Engine.PressMouse(0, Camera.main.WorldToScreenPoint(target.transform.position));
 			Engine.Frame();
 			return true;
 		}
 
 		public bool Hover(string text)
 		{
-			GameObject button = FindButton(text);
+			GameObject button = FindButton(text, false);
 			if (button == null) return false;
 			HoverOn(button);
 			Engine.Frame();
@@ -86,18 +99,32 @@ namespace Player
 			return false;
 		}
 
-		GameObject FindButton(string text)
+		GameObject FindButton(string text, bool inside)
 		{
 			foreach (UILabel label in VisibleLabels())
 			{
-				if (!Strip(label.text).StartsWith(text)) continue;
+				string plain = Strip(label.text);
+				int at = inside ? plain.IndexOf(text) : plain.StartsWith(text) ? 0 : -1;
+				if (at < 0) continue;
 				for (Transform t = label.transform; t != null; t = t.parent)
 				{
 					var col = t.GetComponent<Collider>();
-					if (col != null && col.enabled) return t.gameObject;
+					if (col == null || !col.enabled) continue;
+					Touch(label, plain.Substring(0, at));
+					return t.gameObject;
 				}
 			}
 			return null;
+		}
+
+		/// <summary>Puts NGUI's touch point on the label's text that follows the given text, in the label's local
+		/// layout (rows of the font size downwards, cells as NGUIText measures them; UILabel.GetUrlAtPosition).</summary>
+		static void Touch(UILabel label, string before)
+		{
+			int row = before.Split('\n').Length - 1;
+			label.UpdateNGUIText();
+			float x = NGUIText.CalculatePrintedSize(before.Substring(before.LastIndexOf('\n') + 1)).x;
+			UICamera.lastTouchPosition = new Vector2(x + 1, -(row + 0.5f) * label.fontSize);
 		}
 
 		/// <summary>Active, enabled labels with text, not scaled to nothing, whose colour and panels are not fully transparent.</summary>
