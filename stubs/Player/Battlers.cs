@@ -112,7 +112,7 @@ namespace Player
 					f.SetValue(action, c);
 				}
 				else if (f.FieldType == typeof(GameObject) && f.GetValue(action) == null)
-					f.SetValue(action, Effects.Burst(f.Name));
+					f.SetValue(action, f.Name == "ModelKemurikusa" ? Effects.Kemurikusa() : Effects.Burst(f.Name));
 				else if (f.FieldType == typeof(Texture)) f.SetValue(action, new Texture { name = f.Name });
 				else if (f.FieldType == typeof(Material)) f.SetValue(action, new Material(Shader.Find("Toon")) { name = f.Name });
 			}

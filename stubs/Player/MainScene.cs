@@ -78,12 +78,32 @@ namespace Player
 			scroll.ColorTo = new Color(0.2f, 1f, 0.4f, 0.5f);
 			scroll.Accel = 5;
 			scroll.VelMax = 20;
+			// 足元の流れ (AnimSpeeder が "Scroll" を回す)
+			var floor = Obj("Floor", scroll.transform);
+			floor.AddComponent<MeshRenderer>();
+			var floorScroll = new AnimationClip("Scroll", 1f) { wrapMode = WrapMode.Loop };
+			floorScroll.SetCurve("", typeof(Transform), "m_LocalPosition.z", new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, -10)));
+			floor.AddComponent<Animation>().AddClip(floorScroll, "Scroll");
+			floor.AddComponent<AnimSpeeder>();
+			var sign = Obj("Sign", null, 0, 3, 12).AddComponent<SignMover>();
+			sign.Target = Obj("Board", sign.transform).transform;
+			sign.Target.gameObject.AddComponent<MeshRenderer>();
+			sign.RangeY = 0.3f;
+			sign.TimeCycle = 2f;
+			// 橋: 板をまとめた一枚 (MeshConbine) と、崩れた後の破片
 			var bridge = Obj("Bridge").AddComponent<BridgeManager>();
 			bridge.NormalObject = Obj("BridgeNormal", bridge.transform);
+			bridge.NormalObject.AddComponent<MeshFilter>();
 			bridge.NormalMeshes = new[] { bridge.NormalObject.AddComponent<MeshRenderer>() };
-			var broken = Obj("BridgeBroken", bridge.transform).AddComponent<MeshRenderer>();
-			broken.enabled = false;
-			bridge.BrokenMeshes = new[] { broken };
+			for (int i = 0; i < 4; i++)
+				Effects.Quad(Obj("Plank" + i, bridge.NormalObject.transform, 0, 0, -6 + 4 * i)).AddComponent<MeshRenderer>();
+			bridge.NormalObject.AddComponent<MeshConbine>();
+			bridge.BrokenMeshes = new MeshRenderer[2];
+			for (int i = 0; i < 2; i++)
+			{
+				bridge.BrokenMeshes[i] = Effects.Quad(Obj("BridgeBroken" + i, bridge.transform, 0, -1 - i, -4 + 8 * i)).AddComponent<MeshRenderer>();
+				bridge.BrokenMeshes[i].enabled = false;
+			}
 			var fog = Obj("Fog").AddComponent<FogManager>();
 			fog.Fogs = new[] { Obj("FogPlane", fog.transform) };
 			Obj("ColorManager").AddComponent<ColorManager>();
@@ -225,6 +245,13 @@ namespace Player
 			sm.AnimSpeed = 4;
 			sm.LightColorActive = Color.white;
 			sm.LightColorDeactive = Color.gray;
+			// 枠は NGUI より手前に描く
+			var frame = Obj("Frame", window.transform);
+			var frameMat = new Material(Shader.Find("Unlit/Transparent")) { name = "Frame" };
+			frame.AddComponent<MeshRenderer>().sharedMaterial = frameMat;
+			for (int i = 0; i < 2; i++) Obj("Edge" + i, frame.transform, -90 + 180 * i, 0).AddComponent<MeshRenderer>().sharedMaterial = frameMat;
+			frame.AddComponent<RenderFrontThanNGUI>();
+			sm.WindowObjects = new[] { frame };
 			sm.PrefabHP = Player.Build.Prefab("HP", go =>
 			{
 				var hp = go.AddComponent<HPIcon>();
@@ -260,6 +287,15 @@ namespace Player
 			}
 			cui.CrossLinePos = Obj("CrossLine", root.transform).AddComponent<TweenPosition>();
 			cui.CrossLinePos.duration = 0.2f;
+			cui.CrossLine = Obj("GUICrossLine", root.transform).AddComponent<GUICrossLine>();
+			cui.CrossLine.Tex = Player.Build.Prefab("CrossLineTex", go => go.AddComponent<GUITexture>()).GetComponent<GUITexture>();
+			cui.DecideEffect = Player.Build.Prefab("DecideEffect", go =>
+			{
+				var ribbon = go.AddComponent<GUIDecideRibbon>();
+				ribbon.Tex = go.AddComponent<GUITexture>();
+				ribbon.StartColor = Color.white;
+				ribbon.EndColor = new Color(1, 1, 1, 0);
+			});
 			cui.TargetCursor = Obj("TargetCursor", ui).AddComponent<EffectTargetCursor>();
 			cui.TargetCursor.gameObject.AddComponent<UISprite>();
 			cui.HelpBar = Window("HelpBar", ui, 0, 340);
