@@ -114,7 +114,7 @@ namespace Player
 				else if (f.FieldType == typeof(GameObject) && f.GetValue(action) == null)
 					f.SetValue(action, f.Name == "ModelKemurikusa" ? Effects.Kemurikusa() : Effects.Burst(f.Name));
 				else if (f.FieldType == typeof(Texture)) f.SetValue(action, new Texture { name = f.Name });
-				else if (f.FieldType == typeof(Material)) f.SetValue(action, new Material(Shader.Find("Toon")) { name = f.Name });
+				else if (f.FieldType == typeof(Material)) f.SetValue(action, new Material(Shader.Find("Toon")) { name = f.Name, color = Color.white });
 			}
 			var only = action as ActionAnimOnly;
 			if (only != null) only.Once = !Loops(motion);

@@ -185,9 +185,9 @@ namespace Player
 			gs.Begining.RitsuEntryTime = 1.5f;
 			gs.Begining.ShakeTime = 2f;
 			gs.Begining.ScrollBeginTime = 2f;
-			gs.Begining.RitsuLogShotTime = 2.5f;
-			gs.Begining.RitsuLogBeginTime = 3f;
-			gs.Begining.EndTime = 4f;
+			gs.Begining.RitsuLogShotTime = 3.7f;
+			gs.Begining.RitsuLogBeginTime = 4f;
+			gs.Begining.EndTime = 5f;
 			gs.Begining.Statuses = statuses;
 			gs.Begining.ProgressBar = progressBar;
 

@@ -18,9 +18,9 @@ namespace Player
 		/// <summary>A new run; debug turns on the main scene's debug switches (the Player's --debug).</summary>
 		public Session(int seed, string prefsPath, bool debug = false)
 		{
+			Engine.Reset(seed, typeof(GlobalParam).Assembly, typeof(UIWidget).Assembly);
 			Engine.Output = line => { Output.Add(line); if (Echo != null) Echo(line); };
 			Engine.PlayerPrefsPath = prefsPath;
-			Engine.Reset(seed, typeof(GlobalParam).Assembly, typeof(UIWidget).Assembly);
 			Effects.Register();
 			Sounds.Register();
 			TitleScene.Register();
