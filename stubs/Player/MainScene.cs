@@ -182,7 +182,7 @@ namespace Player
 			gs.Map.ProgressBarIconOffset = 0.2f;
 			gs.Map.BgmStartTime = 0.5f;
 			gs.Map.EndTime = 3.5f;
-			gs.Map.BossStartTime = 2f;
+			gs.Map.BossStartTime = 5f;
 			gs.Map.BossEndTime = 8f;
 
 			gs.Win = game.AddComponent<CSeqBattleResultWin>();
@@ -198,17 +198,11 @@ namespace Player
 			gs.Ending = game.AddComponent<CSeqEnding>();
 			gs.Ending.Statuses = statuses;
 			gs.Ending.ProgressBar = progressBar;
-			gs.Ending.MessageTime = 0.5f;
-			gs.Ending.WinTime = 1f;
-			gs.Ending.UIFadeOutTime = 2f;
-			gs.Ending.ScrollTime = 2.5f;
-			gs.Ending.PoseResetTime = 3f;
-			gs.Ending.LightTime = 3f;
-			gs.Ending.BgmTime = 3f;
-			gs.Ending.CameraTime = 3.5f;
-			gs.Ending.FadeOutTime = 5f;
+			gs.Ending.MessageTime = 5.5f;
+			gs.Ending.LightTime = 9f;
+			gs.Ending.FadeOutTime = 10f;
 			gs.Ending.FadeOutMSec = 1f;
-			gs.Ending.EndTime = 6.5f;
+			gs.Ending.EndTime = 11.5f;
 
 			gs.ClearResult = ClearResult(game, ui.transform);
 			gs.Thanks = Thanks(game, ui.transform, new[] { statuses[0], statuses[1], statuses[2], progressBar });
@@ -289,18 +283,19 @@ namespace Player
 		static CSeqClearResult ClearResult(GameObject game, Transform ui)
 		{
 			var cr = game.AddComponent<CSeqClearResult>();
-			cr.FaceIconRoot = Obj("FaceIcons", ui, 0, 100);
-			var rina = Obj("Rina", cr.FaceIconRoot.transform);
-			for (int i = 1; i <= 7; i++)
-				Obj("Rina" + i, rina.transform, -180 + 60 * i, 0).AddComponent<UISprite>().color = Color.gray;
-			Obj("Ritsu", cr.FaceIconRoot.transform, 300, 0).AddComponent<UISprite>().color = Color.gray;
-			rina.SetActive(false);
-			cr.TextTitle = Player.Build.Label(ui, "ClearTitle", string.Empty, 0, 200);
-			cr.GameClearMessage = Window("GameClearMessage", ui, 0, 280, "MessageShow", 1f);
-			cr.GameClearMessage.SetActive(false);
 			cr.FadeMaskGameClear = Window("FadeMaskGameClear", ui, 0, 0, "Open", 1f);
 			cr.FadeMaskGameClear.AddComponent<UITexture>().color = new Color(1, 1, 1, 0.5f);
 			cr.FadeMaskGameClear.SetActive(false);
+			cr.GameClearMessage = Window("GameClearMessage", ui, 0, 100, "MessageShow", 1f);
+			Scale(cr.GameClearMessage.animation, "MessageShow", 0, 1);
+			cr.GameClearMessage.SetActive(false);
+			cr.TextTitle = Player.Build.Label(cr.GameClearMessage.transform, "ClearTitle", string.Empty, 0, 100);
+			cr.FaceIconRoot = Obj("FaceIcons", cr.GameClearMessage.transform);
+			var rina = Obj("Rina", cr.FaceIconRoot.transform);
+			for (int i = 1; i <= 7; i++)
+				Obj("Rina" + i, rina.transform, -300 + 60 * i, 0).AddComponent<UISprite>().color = Color.gray;
+			rina.SetActive(false);
+			Obj("Ritsu", cr.FaceIconRoot.transform, 240, 0).AddComponent<UISprite>().color = Color.gray;
 			cr.TextTime = 1f;
 			cr.IconTime = 1.5f;
 			cr.MenuTime = 2.5f;
@@ -318,10 +313,16 @@ namespace Player
 			th.ThanksLabel = Player.Build.Label(th.ThanksText.transform, "Thanks", string.Empty);
 			th.SeeYouLabel = Player.Build.Label(th.ThanksMessage.transform, "SeeYou", "またね", 0, -100);
 			th.SeeYouLabel.enabled = false;
-			th.TextShowEffect = Player.Build.Prefab("TextShowEffect", go => go.AddComponent<UISprite>());
-			th.SecondShowEffectCircle = Player.Build.Prefab("SecondShowEffectCircle", go => go.AddComponent<UISprite>());
-			th.SecondShowEffectNakano = Player.Build.Prefab("SecondShowEffectNakano", go => go.AddComponent<UISprite>());
-			th.GraveEffect = Player.Build.Prefab("GraveEffect", go => go.AddComponent<UISprite>());
+			// 演出: 自ら消える UI の光
+			System.Func<string, float, GameObject> Flash = (name, life) => Player.Build.Prefab(name, go =>
+			{
+				go.AddComponent<UISprite>();
+				go.AddComponent<AutoDestructTimer>().LifeTime = life;
+			});
+			th.TextShowEffect = Flash("TextShowEffect", 0.5f);
+			th.SecondShowEffectCircle = Flash("SecondShowEffectCircle", 1f);
+			th.SecondShowEffectNakano = Flash("SecondShowEffectNakano", 1f);
+			th.GraveEffect = Flash("GraveEffect", 1f);
 			th.Graves = Obj("Graves", ui, 0, -200);
 			for (int i = 0; i < 9; i++) Obj("Grave" + (i + 1), th.Graves.transform, -320 + 80 * i, 0).AddComponent<UISprite>();
 			th.Graves.SetActive(false);

@@ -226,7 +226,8 @@ namespace UnityEngine
 			catch (Exception e) { LogException(e); more = false; }
 			if (!more) { co.mDone = true; return; }
 			var wait = co.mRoutine.Current as WaitForSeconds;
-			co.mResumeAt = sTime + Math.Max(wait != null ? wait.mSeconds : 0f, Step * 0.5f);
+			// WaitForSeconds starts waiting at the end of the current frame (as Unity documents it)
+			co.mResumeAt = sTime + (wait != null ? Step + wait.mSeconds : Step * 0.5f);
 		}
 
 		internal static void StopCoroutines(MonoBehaviour owner, string name)
