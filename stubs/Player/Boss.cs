@@ -81,7 +81,7 @@ namespace Player
 					var spread = go.AddComponent<BossEffectShotReadySpreadEmitter>();
 					spread.Num = 12;
 					spread.LengthRange = new Vector2(1, 2);
-					spread.Effect = Build.Prefab("ShotReadyBossSpreadOne", one => { Particles(one).loop = true; one.AddComponent<BossEffectShotReadySpreadOne>().LifeTime = 0.5f; });
+					spread.Effect = Build.Prefab("ShotReadyBossSpreadOne", one => { Effects.Particles(one).loop = true; one.AddComponent<BossEffectShotReadySpreadOne>().LifeTime = 0.5f; });
 				} },
 			{ "Boss/ShotExecBossBall", go =>
 				{
@@ -100,7 +100,7 @@ namespace Player
 			{ "Boss/Shot2ExecBossBall", go =>
 				{
 					Loop(go);
-					Particles(Build.Obj("Core", go.transform)).loop = true;
+					Effects.Particles(Build.Obj("Core", go.transform)).loop = true;
 					var ball = go.AddComponent<BossEffectShot2ExecBall>();
 					ball.enabled = false;
 					ball.Accel = 0.5f;
@@ -168,8 +168,8 @@ namespace Player
 					Loop(go);
 					var ground = go.AddComponent<BossEffectDeadGround>();
 					ground.Curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(2, 3));
-					ground.Scaling = Particles(Build.Obj("Scaling", go.transform));
-					ground.Range = Particles(Build.Obj("Range", go.transform));
+					ground.Scaling = Effects.Particles(Build.Obj("Scaling", go.transform));
+					ground.Range = Effects.Particles(Build.Obj("Range", go.transform));
 					ground.Scaling.loop = ground.Range.loop = true;
 				} },
 			{ "Boss/BossDeadColorChanger", go =>
@@ -189,7 +189,7 @@ namespace Player
 		{
 			return Build.Prefab("ChargeThunder", go =>
 			{
-				Particles(go).duration = 1;
+				Effects.Particles(go).duration = 1;
 				go.AddComponent<AutoDestruct>();
 				var bolt = Build.Obj("Bolt", go.transform);
 				var thunder = bolt.AddComponent<BossEffectChargeThunder>();
@@ -229,14 +229,5 @@ namespace Player
 		static GameObject Model(string name) { return Build.Prefab(name, go => go.AddComponent<MeshRenderer>()); }
 
 		static void Loop(GameObject go) { go.GetComponent<ParticleSystem>().loop = true; }
-
-		static ParticleSystem Particles(GameObject go)
-		{
-			var ps = go.AddComponent<ParticleSystem>();
-			ps.loop = false;
-			ps.duration = 0.5f;
-			ps.startLifetime = 0.5f;
-			return ps;
-		}
 	}
 }

@@ -29,7 +29,7 @@ namespace Player
 			"Common/Shock/ShockA_G", "Common/Shock/ShockB", "Common/Shock/ShockC", "Common/Smoke",
 			"Common/SmokeAround", "Common/SmokePurple", "Common/SmokeSlide", "Common/SparkGround", "Common/Spread",
 			"Common/UI3D/TargetLine",
-			"Rin/", "Rin/AfterKick2/AfterKick2", "Rin/AfterShot/AfterShot", "Rin/ChargeFill", "Rin/ChargeFill2",
+			"Rin/AfterKick2/AfterKick2", "Rin/AfterShot/AfterShot", "Rin/ChargeFill", "Rin/ChargeFill2",
 			"Rin/ChargeReady", "Rin/KemuriBurstCharge/KemuriBurstCharge", "Rin/KemuriMove", "Rin/KemuriSpread",
 			"Rin/KemuriSpread2", "Rin/KemuriSpreadLittle", "Rin/KickCharge", "Rin/NakanoFlashCharge",
 			"Rin/RinEntryBall", "Rin/RinEntryConvergence", "Rin/RinEntryShock", "Rin/ShockCharge", "Rin/ShockCharge2",
@@ -443,7 +443,7 @@ namespace Player
 			return child;
 		}
 
-		static ParticleSystem Particles(GameObject go)
+		internal static ParticleSystem Particles(GameObject go)
 		{
 			var ps = go.AddComponent<ParticleSystem>();
 			ps.loop = false;
