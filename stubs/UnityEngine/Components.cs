@@ -303,7 +303,6 @@ namespace UnityEngine
 		float mEmitCarry;
 
 		public bool isPlaying { get { return mPlaying; } }
-		public int particleCount { get; private set; }
 
 		public void Play() { Play(true); }
 		public void Play(bool withChildren)
@@ -316,12 +315,10 @@ namespace UnityEngine
 		public void Emit(int count)
 		{
 			if (count <= 0) return;
-			particleCount += count;
 			mAliveUntil = Math.Max(mAliveUntil, Time.time + startLifetime);
 		}
 		public void Emit(Vector3 position, Vector3 velocity, float size, float lifetime, Color32 color)
 		{
-			particleCount++;
 			mAliveUntil = Math.Max(mAliveUntil, Time.time + lifetime);
 		}
 		public bool IsAlive(bool withChildren)

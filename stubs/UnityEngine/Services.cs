@@ -127,7 +127,6 @@ namespace UnityEngine
 		internal static List<string> sDrawn = new List<string>(), sLastDrawn = new List<string>();
 		public static bool enabled = true;
 		public static string tooltip = string.Empty;
-		public static GUISkin skin = new GUISkin();
 
 		internal static void Clear() { sClick = null; sDrawn.Clear(); sLastDrawn.Clear(); enabled = true; tooltip = string.Empty; }
 		internal static void BeginFrame() { Event.current = new Event(); sDrawn = new List<string>(); }

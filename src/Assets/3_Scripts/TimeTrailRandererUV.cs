@@ -15,8 +15,6 @@ public class TimeTrailRandererUV : MonoBehaviour
 	}
 	List<Point> mPoints = new List<Point>();
 
-	public int PointCount { get { return mPoints.Count; } }
-
 	/// 軌跡を消して、指定位置から始める
 	public void Reset(Vector3 iPos)
 	{
