@@ -16,11 +16,11 @@ public class RinaHand : MonoBehaviour {
 	public GameObject PrefabTurn;
 	public float TurnEffectTime = 0.5f;
 	public Material MatHand;
-	public Color HandLightColor = new Color( 150f, 169f, 151f, 255f );
-	public Color HandColor = new Color( 54f, 61f, 58f, 128f );
+	public Color HandLightColor = new Color32( 150, 169, 151, 255 );
+	public Color HandColor = new Color32( 54, 61, 58, 128 );
 	public Material MatTail;
-	public Color TailLightColor = new Color( 96f, 110f, 96f, 255f );
-	public Color TailColor = new Color( 33f, 36f, 33f, 255f );
+	public Color TailLightColor = new Color32( 96, 110, 96, 255 );
+	public Color TailColor = new Color32( 33, 36, 33, 255 );
 	Vector3 mTargetPos;
 	TrailRenderer mTrail;
 	float mElapsed;
@@ -29,7 +29,7 @@ public class RinaHand : MonoBehaviour {
 	Vector3 mAccel;
 
 	float GetTotalMoveTime() {
-		return SlowStartTime + SlowTime * SlowRate + AttackTime;
+		return SlowStartTime + SlowTime + AttackTime;
 	}
 
 	float GetDeltaTime() {

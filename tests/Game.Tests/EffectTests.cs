@@ -37,6 +37,10 @@ public class EffectTests
 		s.Wait(0.1f);
 		Transform cam = Camera.main.transform, rig = CameraManager.Inst.transform;
 		Vector3 camAt = cam.position, rigAt = rig.position;
+		CameraManager.Inst.Shake(0.3f, null, CameraManager.ShakeDir.Random);
+		s.Wait(0.05f);
+		Assert.NotEqual(rigAt, rig.position);
+		s.Wait(0.3f);
 		EffectManager.Create(EffectManager.EffectType.ShakeMainCamera);
 		CameraManager.Inst.Shake(CameraManager.ShakeTimeType.Short, CameraManager.ShakeDir.UpDown);
 		s.Wait(0.05f);
@@ -94,6 +98,27 @@ public class EffectTests
 		Assert.True(s.Until(() => { if (ball) last = ball.transform.position; return !ball; }, 5));
 		Assert.True(Vector3.Distance(head, last) < 0.01f);
 		Assert.Contains(Live("RinaCrossMini(Clone)"), g => Vector3.Distance(g.transform.position, head) < 0.01f);
+	}
+
+	[Fact]
+	public void RinasHandsTurnSlowlyThenStrikeTheirTargetInTheirOwnColours()
+	{
+		var s = Play.Main();
+		s.ToBattle();
+		BS.GetRina.DecideCommand(ActionInfo.Get(CommandType.RinaShotAll), new[] { BS.Enemies[0] });
+		BS.GetRina.Action();
+		Assert.True(s.Until(() => Live("RinaHand(Clone)").Any(), 5));
+		var hand = Live("RinaHand(Clone)")[0].GetComponent<RinaHand>();
+		Engine.Frame();
+		Assert.True(new[] { hand.MatHand, hand.MatTail }.Select(m => m.GetColor("_TintColor")).All(c => c.r <= 1 && c.g <= 1 && c.b <= 1 && c.a <= 1));
+		Vector3 aim = hand.AttackTarget.position + hand.TargetOffset;
+		float closest = float.MaxValue, at = 0;
+		for (float t = 0; hand; t += Engine.Step, Engine.Frame())
+		{
+			float d = Vector3.Distance(aim, hand.transform.position);
+			if (d < closest) { closest = d; at = t; }
+		}
+		Assert.True(closest < 0.1f && at > hand.SlowStartTime + hand.SlowTime / hand.SlowRate, closest + " at " + at);
 	}
 
 	[Fact]

@@ -43,6 +43,9 @@ public class LastStageTests
 		s.Act(boss, CommandType.BossCharge, boss);
 		Assert.Equal(1, boss.SP);
 		Assert.True(s.Until(() => Engine.LiveObjects().Any(o => o.name == "ChargeThunder(Clone)"), 2));
+		var thunder = Engine.LiveObjects().First(o => o.name == "ChargeThunder(Clone)").GetComponentInChildren<BossEffectChargeThunder>();
+		Engine.Frame();
+		Assert.Equal(thunder.Target.position, thunder.transform.position);
 
 		boss.Command();
 		Assert.Equal(ActionInfo.Get(CommandType.BossShotAll), boss.NextAction);

@@ -20,9 +20,9 @@ public class BossEffectShot2ExecBall : MonoBehaviour
 		Vector3 dir = Dir.y * transform.up + Dir.x * transform.right + Dir.z * transform.forward;
 		dir.Normalize();
 		mVel += Accel * Time.deltaTime * dir;
-		mVel.x = Mathf.Min(mVel.x, MaxVel);
-		mVel.y = Mathf.Min(mVel.y, MaxVel);
-		mVel.z = Mathf.Min(mVel.z, MaxVel);
+		mVel.x = Mathf.Clamp(mVel.x, -MaxVel, MaxVel);
+		mVel.y = Mathf.Clamp(mVel.y, -MaxVel, MaxVel);
+		mVel.z = Mathf.Clamp(mVel.z, -MaxVel, MaxVel);
 		Vector3 endPos = transform.position + mVel;
 		transform.position = endPos;
 	}

@@ -46,6 +46,7 @@ public class BossEffectChargeThunder : MonoBehaviour
         }
         Transform t = Target;
         transform.position = t.position;
+        mOldPos = mNextPos = transform.position;
         Trail.Reset(transform.position);
         Transform end = GetTransform(t, EndName);
         while(end != null && end != t)

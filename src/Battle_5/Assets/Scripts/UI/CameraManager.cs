@@ -39,6 +39,9 @@ public class CameraManager : MonoBehaviour {
 				break;
 			}
 
+			if( mCurve != null ){
+				mRate = mCurve.Evaluate( 1.0f - mShakeRest / mShakeTime );
+			}
             pos += dir * rate * mRate;
 
 			mShakeRest -= Time.deltaTime;
@@ -55,12 +58,15 @@ public class CameraManager : MonoBehaviour {
 		mShakeRest = mShakeTime = ShakeTimes[(int)iType];
 		mDir = iDir;
 		mRate = iRate;
+		mCurve = null;
 	}
 
 	public void Shake( float iTime , AnimationCurve iCurve , ShakeDir iDir) {
 		IsShaking = true;
 		mShakeRest = mShakeTime = iTime;
 		mDir = iDir;
+		mRate = 1.0f;
+		mCurve = iCurve;
 	}
 
 	public void MoveOrtho( MoveType iType ) {
