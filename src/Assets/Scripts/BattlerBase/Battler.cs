@@ -953,7 +953,7 @@ public class Battler
 		// 死亡後
 		if (HP <= 0)
 		{
-			if ((0 < (Skill & 4u)) && 0 < ReviveRest)
+			if ((0 < (Skill & (uint)Skills.Heal)) && 0 < ReviveRest)
 			{
 				Delta += fAddDelta;
 				if (Delta >= ReviveDelta)
@@ -1197,7 +1197,7 @@ public class Battler
 			addDelta = Mathf.Max(0, addDelta);
 		}
 
-		if (0 < (Skill & 8))
+		if (0 < (Skill & (uint)Skills.Charge))
 		{
 			HitBackDelta += (addDelta / 2);	   // 怯みにくい
 		}
@@ -1304,7 +1304,7 @@ public class Battler
 				var ritsu = BattleSequencer.Inst.GetRitsu;
 				if(0 != (Skill & 32u)
 				   && ritsu != null && ritsu.HP > 0
-				   && 0 != (ritsu.Skill & 16u))
+				   && 0 != (ritsu.Skill & (uint)Skills.Revive))
 				{
 					RitsuLog.Inst.Add(Message.Type.Megazal);
 					ritsu.DecideCommand(ActionInfo.Get(CommandType.RitsuRevive), BattleSequencer.Inst.Players.ToArray());
@@ -1322,7 +1322,7 @@ public class Battler
 				BattleSequencer.Inst.Statuses[Index].SetKpLight(0);
 			}
 
-			if (0 < (Skill & 4u) && 0 < ReviveRest)
+			if (0 < (Skill & (uint)Skills.Heal) && 0 < ReviveRest)
 			{
 				State = StateType.WaitRevive;
 				LogViewer.Instance.AddLog(string.Format("{0,6} - 復活要求", Name));
