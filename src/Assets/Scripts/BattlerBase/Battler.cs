@@ -1224,7 +1224,7 @@ public class Battler
 				EffectPos = Trans.transform.position;
 			}
 		}
-		EffectPos += (float) 1.0f * Vector3.up;
+		EffectPos += 1.0f * Vector3.up;
 
 		if (Belong == BelongType.Player)
 		{
