@@ -536,8 +536,7 @@ public class Battler
 		iTo.y = 0;
 
 		var v = (iFrom - iTo);
-		var d = v.magnitude;
-		return d;
+		return v.magnitude;
 	}
 
 	public virtual void PlayAnim(string iName)
