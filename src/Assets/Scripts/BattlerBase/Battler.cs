@@ -546,19 +546,19 @@ public class Battler
 		{
 			var targets = new List<Transform>();
 
-			bool iRes;
+			bool bRes;
 			if (CoverTarget != null)
 			{
 				StartChkNo = 1;
 				targets.Add(CoverTarget.Trans);
 
 				var dist = targets[0].localScale.z*GetTargetDistance(ActionBasePos, CoverTarget.ActionBasePos);
-				iRes = 	ActSequencer.ChangeAction(iName, dist, targets); 
+				bRes = 	ActSequencer.ChangeAction(iName, dist, targets); 
 			}
 			else if (Targets == null || Targets.Count == 0 || Targets[0] == null)
 			{
 				StartChkNo = 2;
-				iRes = 	ActSequencer.ChangeAction(iName); 
+				bRes = 	ActSequencer.ChangeAction(iName); 
 			}
 			else
 			{
@@ -571,21 +571,21 @@ public class Battler
 				}
 				if (targets[0] == null)
 				{
-					iRes = ActSequencer.ChangeAction(iName);
+					bRes = ActSequencer.ChangeAction(iName);
 				}
 				else
 				{
 					var dist = targets[0].localScale.z*GetTargetDistance(ActionBasePos, Targets[0].ActionBasePos);
-					iRes = 	ActSequencer.ChangeAction(iName, dist, targets); 
+					bRes = 	ActSequencer.ChangeAction(iName, dist, targets); 
 				}
 			}
 			
-			if (!iRes)
+			if (!bRes)
 			{
 				Debug.Log(string.Format("{0} アニメ {1} を再生 結果 {2} 状況 {3}"
 				                        , Name
 				                        , iName
-				                        , iRes
+				                        , bRes
 				                        , ActSequencer.IsPlaying));
 			}
 		}
