@@ -848,8 +848,8 @@ public class Battler
 			battlers = BattleSequencer.Inst.Players.FindAll(b => 0 < b.HP);
 		}
 		// ランダムの対象
-		var ExRndX = Random.Range(0, battlers.Count);	// ランダムに対象とするプレーヤー
-		targetBattlers.Add(battlers[ExRndX]);
+		var targetIndex = Random.Range(0, battlers.Count);	// ランダムに対象とするプレーヤー
+		targetBattlers.Add(battlers[targetIndex]);
 		
 		DecideCommand(ActionInfo.Get(CommandType.RinAttack), targetBattlers.ToArray());
 	}
