@@ -36,10 +36,10 @@ public class BattlerEvent {
 
 
         // かばう優先順位は先頭から
-        Battler CoverTarget = BattleSequencer.Inst.Players.Find( (Battler b) => { return 0 < (b.Skill & (uint) Skill.かばう); });
+        Battler coverer = BattleSequencer.Inst.Players.Find( (Battler b) => { return 0 < (b.Skill & (uint) Skill.かばう); });
 
-        if (CoverTarget == null) { return false; }
-        if (CoverTarget.HP <= 0) { return false; }
+        if (coverer == null) { return false; }
+        if (coverer.HP <= 0) { return false; }
         
         // 攻撃側
         if (iAttacker.NextAction.Category == CategoryType.Heal) { return false; } // 回復は庇うしない
@@ -52,7 +52,7 @@ public class BattlerEvent {
 
         // とりま
         CoverActed       = false;
-        CoverBattler     = CoverTarget;
+        CoverBattler     = coverer;
         CoverAttackBattler = iAttacker;
         CoverRecvBattler   = hurt;
 
