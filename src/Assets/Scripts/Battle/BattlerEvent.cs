@@ -174,7 +174,7 @@ public class BattlerEvent {
 
         // チェックするしない以前に、無理矢理前後を入れ替えています。
         bool needDeploy = false;
-        float tempDeltatime = mDelta;
+        float prevDelta = mDelta;
         if (mDelta < mDeltaHit && mDelta + iDelta >= mDeltaHit) {
             needDeploy = true;
         }
@@ -190,7 +190,7 @@ public class BattlerEvent {
             if( NextAction.Target == TargetType.Solo && NeedCover) {
                 // ちょっと強引
                 float coverTiming = mDeltaHit - (21.0f / 36.0f);
-                if (tempDeltatime < coverTiming && coverTiming <= tempDeltatime + iDelta) {
+                if (prevDelta < coverTiming && coverTiming <= prevDelta + iDelta) {
                     CoverActed = true;
                     if (Type == BattlerEventSequencer.EventType.Action) {
                         CoverBattler.CoverActionAnim(CoverRecvBattler);
