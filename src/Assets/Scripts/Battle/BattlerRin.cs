@@ -137,12 +137,12 @@ public class BattlerRin : Battler
         {
             return;
         }
-        var aTrfStanding = "Armature/base/hips/spine/ChargeFill(Clone)";
+        var aChargeFillPath = "Armature/base/hips/spine/ChargeFill(Clone)";
         if (BattleSequencer.Inst.GetRin.SP == 2)
         {
-            aTrfStanding = "Armature/base/hips/spine/ChargeFill2(Clone)";
+            aChargeFillPath = "Armature/base/hips/spine/ChargeFill2(Clone)";
         }
-        var aTrf = Trans.Find(aTrfStanding);
+        var aTrf = Trans.Find(aChargeFillPath);
         if (aTrf != null)
         {
             aTrf.gameObject.AddComponent<AutoDestructTimer>().LifeTime = 1f;
