@@ -100,18 +100,18 @@ public class BattlerRin : Battler
         }
         var aCommand = CommandType.RinAttack;
         // 打撃基本
-        var aCanRinAttackMore = MP >= ActionInfo.Get(CommandType.RinShot).MP && maCommands.Contains(CommandType.RinShot);
+        var aCanRinShot = MP >= ActionInfo.Get(CommandType.RinShot).MP && maCommands.Contains(CommandType.RinShot);
         // 殴打
-        var aCanRinAttackMax = MP >= ActionInfo.Get(CommandType.RinAttackPlus).MP && maCommands.Contains(CommandType.RinAttackPlus);
+        var aCanRinAttackPlus = MP >= ActionInfo.Get(CommandType.RinAttackPlus).MP && maCommands.Contains(CommandType.RinAttackPlus);
         var aCanRinCharge = maCommands.Contains(CommandType.RinCharge);
         var aAttackTargets = BattleSequencer.Inst.GetAttackableBattlers(this, ActionInfo.Get(CommandType.RinaAttack));
         // 行動可能なターゲットを撃て
         var aCommandTargets = new List<Battler>();
-        if (aCanRinAttackMore)
+        if (aCanRinShot)
         {
             aCommand = CommandType.RinShot;
         }
-        else if (aCanRinAttackMax)
+        else if (aCanRinAttackPlus)
         {
             aCommand = CommandType.RinAttackPlus;
         }
