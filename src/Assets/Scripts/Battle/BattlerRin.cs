@@ -10,7 +10,7 @@ public class BattlerRin : Battler
     /// </summary>
     const int BASE_LEVEL = 5;
     public BattlerRin(int iIndex, FormationType iForm, GameObject iPrefab,Transform iTrans)
-        : base(iPrefab, iTrans, BelongType.Player, iForm, iIndex, "凛", "凛", 4, 2, 5, 3f)
+        : base(iPrefab, iTrans, BelongType.Player, iForm, iIndex, "凛", "凛", 4, 2, BASE_LEVEL, 3f)
     {
         MSP = 2;
         Skill += (uint)Skills.Hit;

@@ -8,7 +8,7 @@ public class BattlerRina : Battler
 {
     public const int BASE_LEVEL = 3;
     public BattlerRina(int iIndex, FormationType iForm, GameObject iPrefab, Transform iTrans)
-        : base(iPrefab, iTrans, BelongType.Player, iForm, iIndex, "鳴", "鳴", 3, 3, 3, 2.75f)
+        : base(iPrefab, iTrans, BelongType.Player, iForm, iIndex, "鳴", "鳴", 3, 3, BASE_LEVEL, 2.75f)
     {
         this.Skill += 1;
         this.Skill += (uint)Skills.Heal;

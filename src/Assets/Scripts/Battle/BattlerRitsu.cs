@@ -11,7 +11,7 @@ public class BattlerRitsu : Battler
     /// </summary>
     const int BASE_LEVEL = 7;
     public BattlerRitsu(int iIndex, FormationType iForm, GameObject iPrefab, Transform iTrans)
-        : base(iPrefab, iTrans, BelongType.Player, iForm, iIndex, "律", "律", 2, 4, 7, 3.75f)
+        : base(iPrefab, iTrans, BelongType.Player, iForm, iIndex, "律", "律", 2, 4, BASE_LEVEL, 3.75f)
     {
         Skill += (uint)Skills.Hit;
         this.maCommands.Add(CommandType.RitsuHeal);
