@@ -86,8 +86,8 @@ public class BattlerRitsu : Battler
             MHeal(this.MMP);
         }
         var aCommand = CommandType.RitsuHeal;
-        var maHealTragets = new List<Battler>();
-        var maCommandTargets = new List<Battler>();
+        var aHealTargets = new List<Battler>();
+        var aCommandTargets = new List<Battler>();
         // 回復コマンド
         var aCanHeal = MP >= ActionInfo.Get(CommandType.RitsuHeal).MP;
         // 次の FullHeal 用のMP
@@ -98,34 +98,34 @@ public class BattlerRitsu : Battler
         }
         if (aCanHeal)
         {
-            maHealTragets = BattleSequencer.Inst.PlayerNeedsHeals;
+            aHealTargets = BattleSequencer.Inst.PlayerNeedsHeals;
         }
         var aHealIndex = 0;
         if (aCanFullHeal)
         {
             aCommand = CommandType.RitsuWall;
-            maCommandTargets.AddRange(BattleSequencer.Inst.Players);
+            aCommandTargets.AddRange(BattleSequencer.Inst.Players);
         }
         // 回復できるキャラが居て
-        else if (maHealTragets != null && maHealTragets.Count > 0)
+        else if (aHealTargets != null && aHealTargets.Count > 0)
         {
-            var aHealTarget = maHealTragets[aHealIndex];
+            var aHealTarget = aHealTargets[aHealIndex];
             if (aCanFullHeal && (1) >= aHealTarget.MHP - aHealTarget.HP)
             {
                 aCommand = CommandType.RitsuWall;
-                maCommandTargets.AddRange(BattleSequencer.Inst.Players);
+                aCommandTargets.AddRange(BattleSequencer.Inst.Players);
             }
             else
             {
                 aCommand = CommandType.RitsuHeal;
-                maCommandTargets.Add(aHealTarget);
+                aCommandTargets.Add(aHealTarget);
             }
         }
         else
         {
             aCommand = CommandType.RitsuCharge;
-            maCommandTargets.Add(this);
+            aCommandTargets.Add(this);
         }
-        DecideCommand(ActionInfo.Get(aCommand), maCommandTargets.ToArray());
+        DecideCommand(ActionInfo.Get(aCommand), aCommandTargets.ToArray());
     }
 }
