@@ -60,8 +60,8 @@ public class BattlerEnemyBoss : Battler
         {
             
             var aAttackTargets = BattleSequencer.Inst.GetAttackableBattlers(this, ActionInfo.Get(CommandType.BossAttack));
-            var aRinExec = false;
-            if (DebugBattle.Inst.律狙い) { aRinExec = true; }
+            var aAimRitsu = false;
+            if (DebugBattle.Inst.律狙い) { aAimRitsu = true; }
             if (aAttackTargets.Count != aAttacks.Count)
             {
                 if (aAttackTargets.Count == 0)
@@ -72,13 +72,13 @@ public class BattlerEnemyBoss : Battler
                 else if (Random.Range(0, 2) == 0)
                 {
                     aCommand = CommandType.BossShot;
-                    aRinExec = true;
+                    aAimRitsu = true;
                     aAttackTargets = aAttacks;
                 }
             }
 
             int aTargetIndex = Random.Range(0, aAttackTargets.Count);
-            if (aRinExec) { aTargetIndex = aAttackTargets.Count - 1;}
+            if (aAimRitsu) { aTargetIndex = aAttackTargets.Count - 1;}
             if (DebugBattle.Inst.凛狙い) { aTargetIndex = 0; }
             aTarget = aAttackTargets[aTargetIndex];
            

@@ -38,7 +38,7 @@ public class BattlerEnemyLarge : Battler
         var aAttacks = BattleSequencer.Inst.GetAttackableBattlers(this, ActionInfo.Get(CommandType.EnemyLargeShot));
         var aCommandTargets = new List<Battler>();
         // 殴打
-        var aRinExec = false;
+        var aAimRitsu = false;
         if (aTargets.Count != aAttacks.Count)
         {
             if (aTargets.Count == 0)
@@ -49,7 +49,7 @@ public class BattlerEnemyLarge : Battler
             else if (Random.Range(0, 2) == 0)
             {
                 aCommand = CommandType.EnemyLargeShot;
-                aRinExec = true;
+                aAimRitsu = true;
                 aTargets = aAttacks;
             }
             else
@@ -58,7 +58,7 @@ public class BattlerEnemyLarge : Battler
             }
         }
         int aTargetIndex = Random.Range(0, aTargets.Count);
-        if(aRinExec){aTargetIndex = aTargets.Count - 1;}
+        if(aAimRitsu){aTargetIndex = aTargets.Count - 1;}
         if (DebugBattle.Inst.凛狙い) { aTargetIndex = 0; }
         aCommandTargets.Add(aTargets[aTargetIndex]);
         DecideCommand(ActionInfo.Get(aCommand), aCommandTargets.ToArray());
