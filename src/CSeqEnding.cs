@@ -70,9 +70,9 @@ public class CSeqEnding : MonoBehaviour {
 		if(mElapsed<PoseResetTime&&PoseResetTime<=cur)
 		{
 			for( int i = 0; i < 3; i++ ){
-				string tSitAnim = BattleSequencer.Inst.Players[i].GetCommonAnimNames( Battler.CommonAnimType.Stand );
+				string tStandAnim = BattleSequencer.Inst.Players[i].GetCommonAnimNames( Battler.CommonAnimType.Stand );
 				if( BattleSequencer.Inst.Players[i].HP > 0 ){
-					BattleSequencer.Inst.Players[i].SetAnimation( tSitAnim );
+					BattleSequencer.Inst.Players[i].SetAnimation( tStandAnim );
 				}
 			}
 		}
