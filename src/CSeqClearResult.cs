@@ -74,7 +74,7 @@ public class CSeqClearResult : MonoBehaviour {
 			string tChoice = string.Format ( "Rina{0}" , tDispOrder[i]);
 			Transform rinaPT = rinaT.Find ( tChoice );
 
-			UISprite s = rinaPT.gameObject.GetComponent <UISprite >() as UISprite;
+			UISprite s = rinaPT.gameObject.GetComponent <UISprite >();
 			s.color = Color.white;
 			NGUITools.SetActive ( s.gameObject , true);
 		}
