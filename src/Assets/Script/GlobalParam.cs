@@ -38,8 +38,7 @@ public class GlobalParam : MonoBehaviour
 				Lang = Message.LangType.LANG_JP;
 			}
 			
-			int iTryCount = PlayerPrefs.GetInt( "TryCount" );
-			Result.TryCount = iTryCount;
+			Result.TryCount = PlayerPrefs.GetInt( "TryCount" );
 			if ( dDebugResetTryCount ) {
 				Result.TryCount = 0;
 			}
