@@ -24,8 +24,8 @@ public class AnimSpeeder : MonoBehaviour
 		mAnim[ "Scroll" ].speed = AnimSpeed;
 	}
 
-	void Speed( float iV )
+	void Speed( float iSpeed )
 	{
-		AnimSpeed = iV;
+		AnimSpeed = iSpeed;
 	}
 }
