@@ -79,10 +79,10 @@ public class CSeqMap : MonoBehaviour {
 		{
 			int count = System.Enum.GetValues ( typeof(DB.Enemy.Type) ).Length;
 			System.Collections.Generic.List<DB.EnemyPopInfo> infos = BattleSequencer.GetEnemyList ( mStage );
-			int[] tTypes = new int[ count ];
+			int[] tTypeCounts = new int[ count ];
 
 			foreach ( var info in infos ) {
-				tTypes[ (int)info.EnemyType ]++;
+				tTypeCounts[ (int)info.EnemyType ]++;
 			}
 			
 			RitsuLog.Inst.Add ( Message.Type.FindEnemy );
@@ -92,14 +92,14 @@ public class CSeqMap : MonoBehaviour {
 				Singleton<SoundPlayer>.instance.stopBGM(BGMFadeOutTime);
 			}
 			
-			for( int i = 0; i < tTypes.Length; i++ ){
-				if(tTypes[i] == 0 ){
+			for( int i = 0; i < tTypeCounts.Length; i++ ){
+				if(tTypeCounts[i] == 0 ){
 					continue;
 				}
 				if( i == (int)DB.Enemy.Type.Boss ){
 					RitsuLog.Inst.Add ( Message.Type.BossCount );
 				}else{
-					RitsuLog.Inst.Add ( Message.Type.EnemyCount , DB.Enemy.GetName ( (DB.Enemy.Type)(i) ), tTypes[i].ToString() );
+					RitsuLog.Inst.Add ( Message.Type.EnemyCount , DB.Enemy.GetName ( (DB.Enemy.Type)(i) ), tTypeCounts[i].ToString() );
 				}
 			}
 		}
