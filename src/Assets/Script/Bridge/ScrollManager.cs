@@ -42,7 +42,7 @@ public class ScrollManager : MonoBehaviour
 
 	void LateUpdate()
 	{
-		float pos = mVel * Time.deltaTime;
+		float move = mVel * Time.deltaTime;
 		float pop = -ObjectOffset * 2.0f;
 
 
@@ -67,7 +67,7 @@ public class ScrollManager : MonoBehaviour
 		for ( int i = 0; i < maOuters.Count; i++ ) {
 			GameObject obj = maOuters[i];
 			Vector3 pos2 = obj.transform.localPosition;
-			pos2.z -= pos;
+			pos2.z -= move;
 			obj.transform.localPosition = pos2;
 
 			if ( LimitZMin <= pos2.z ) continue;
@@ -81,7 +81,7 @@ public class ScrollManager : MonoBehaviour
 		for ( int i = 0; i < maSiders.Count; i++ ) {
 			GameObject obj = maSiders[i];
 			Vector3 pos2 = obj.transform.localPosition;
-			pos2.z -= pos;
+			pos2.z -= move;
 			obj.transform.localPosition = pos2;
 			
 			if ( LimitZMin <= pos2.z ) {
@@ -110,7 +110,7 @@ public class ScrollManager : MonoBehaviour
 			mLastPopPosZ += ObjectOffset;
 		}
 
-		mLastPopPosZ -= pos;
+		mLastPopPosZ -= move;
 	}
 
 	public void Init()
