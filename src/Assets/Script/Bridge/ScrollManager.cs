@@ -97,15 +97,15 @@ public class ScrollManager : MonoBehaviour
 		}
 
 		if ( mLastPopPosZ < PopZPos ) {
-			GameObject bu = (GameObject)Instantiate( Outer, transform.position, Outer.transform.rotation );
-			bu.transform.parent = transform;
-			bu.transform.localPosition = Vector3.forward * ( pop + ObjectOffset );
-			maOuters.Add( bu );
+			GameObject obj = (GameObject)Instantiate( Outer, transform.position, Outer.transform.rotation );
+			obj.transform.parent = transform;
+			obj.transform.localPosition = Vector3.forward * ( pop + ObjectOffset );
+			maOuters.Add( obj );
 			
-			bu = (GameObject)Instantiate( Side, transform.position, Side.transform.rotation );
-			bu.transform.parent = transform;
-			bu.transform.localPosition = Vector3.forward * ( pop + ObjectOffset );
-			maSiders.Add( bu );
+			obj = (GameObject)Instantiate( Side, transform.position, Side.transform.rotation );
+			obj.transform.parent = transform;
+			obj.transform.localPosition = Vector3.forward * ( pop + ObjectOffset );
+			maSiders.Add( obj );
 			
 			mLastPopPosZ += ObjectOffset;
 		}
