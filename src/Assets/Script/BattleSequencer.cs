@@ -224,14 +224,14 @@ public class BattleSequencer : MonoBehaviour
 		switch ( iMode ) {
 		case ModeType.None:
 			OnDestroy();
-			Battler Ba = new BattlerRin( 0, FormationType.Front, PrefabRin, GetModelPos( ModelPosType.PL1 ) );
-			Battler Bb = new BattlerRina( 1, FormationType.Front, PrefabRina, GetModelPos( ModelPosType.PL2 ) );
-			Battler Bc = new BattlerRitsu( 2, FormationType.Back, PrefabRitsu, GetModelPos( ModelPosType.PL3 ) );
+			Battler rin = new BattlerRin( 0, FormationType.Front, PrefabRin, GetModelPos( ModelPosType.PL1 ) );
+			Battler rina = new BattlerRina( 1, FormationType.Front, PrefabRina, GetModelPos( ModelPosType.PL2 ) );
+			Battler ritsu = new BattlerRitsu( 2, FormationType.Back, PrefabRitsu, GetModelPos( ModelPosType.PL3 ) );
 
 			/// プレイヤーパーティのみここで作成
-			maBattlers.Add( Ba );
-			maBattlers.Add( Bb );
-			maBattlers.Add( Bc );
+			maBattlers.Add( rin );
+			maBattlers.Add( rina );
+			maBattlers.Add( ritsu );
 			break;
 		case ModeType.Map:
 			foreach ( Battler b in maBattlers ) {
