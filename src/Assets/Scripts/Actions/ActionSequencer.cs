@@ -70,14 +70,14 @@ public class ActionSequencer : MonoBehaviour {
             iAction = iAction + Suffix;
         }
 
-        int ans = 0;
+        int key = 0;
 		foreach (var act in mDicActions.Values) {
             if (act.name != iAction) {
-                ans += 1;
+                key += 1;
                 continue;
             }
             
-            ChangeAction(ans, iDistance, iTargets);
+            ChangeAction(key, iDistance, iTargets);
             return true;
         }
         return false;
