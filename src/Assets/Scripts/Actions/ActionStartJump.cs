@@ -24,23 +24,23 @@ public class ActionStartJump : IActionBase
 		
 		Transform rt = GetTransform(pRootNodeName);
 		string bone_name = "Armature/base/hips/spine/ribs/neck/head";
-		Transform model = iObject.transform.transform.FindChild(bone_name);
+		Transform head = iObject.transform.transform.FindChild(bone_name);
 		Vector3 mouth_offset = 0.25f*Vector3.forward;
-		EffectManager.Create("Effect/Common/NakanoFlash",model.transform.position+mouth_offset,Quaternion.LookRotation(Vector3.up));
-		EffectManager.Create("Effect/Rin/Shot2/ReadyShockI",model.transform.position+mouth_offset,Quaternion.LookRotation(Vector3.up+Vector3.right));
-		EffectManager.Create("Effect/Rin/Shot2/ReadyShockO",model.transform.position+mouth_offset,Quaternion.LookRotation(Vector3.up));
+		EffectManager.Create("Effect/Common/NakanoFlash",head.transform.position+mouth_offset,Quaternion.LookRotation(Vector3.up));
+		EffectManager.Create("Effect/Rin/Shot2/ReadyShockI",head.transform.position+mouth_offset,Quaternion.LookRotation(Vector3.up+Vector3.right));
+		EffectManager.Create("Effect/Rin/Shot2/ReadyShockO",head.transform.position+mouth_offset,Quaternion.LookRotation(Vector3.up));
 		EffectManager.Create("Effect/Rin/Shot2/ReadySmokeAround",rt.position);
-		EffectManager.Create("Effect/Rin/Shot2/KemuriSpread",model.transform.position+mouth_offset);
-		EffectManager.Create("Effect/Rin/Shot2/ExecShock",model.transform.position+mouth_offset,Quaternion.LookRotation(Vector3.up+Vector3.right));
+		EffectManager.Create("Effect/Rin/Shot2/KemuriSpread",head.transform.position+mouth_offset);
+		EffectManager.Create("Effect/Rin/Shot2/ExecShock",head.transform.position+mouth_offset,Quaternion.LookRotation(Vector3.up+Vector3.right));
 		SoundPlayer.instance.playSE("se_sys_title_jump");
 		
 		yield return new WaitForSeconds(FrameToTime(2));
 		
-		EffectManager.Create("Effect/Rin/Shot2/ExecShock",model.transform.position+mouth_offset,Quaternion.LookRotation(Vector3.up-Vector3.right));
+		EffectManager.Create("Effect/Rin/Shot2/ExecShock",head.transform.position+mouth_offset,Quaternion.LookRotation(Vector3.up-Vector3.right));
 		
 		yield return new WaitForSeconds(FrameToTime(2));
 		
-		EffectManager.Create("Effect/Rin/Shot2/ExecShock",model.transform.position+mouth_offset,Quaternion.LookRotation(new Vector3(-10,0,-10)));
+		EffectManager.Create("Effect/Rin/Shot2/ExecShock",head.transform.position+mouth_offset,Quaternion.LookRotation(new Vector3(-10,0,-10)));
 		
 		yield return new WaitForSeconds(FrameToTime(10));
 		
