@@ -23,7 +23,7 @@ public class ActionRinaReturnAttack : IActionBase
 		Transform t = transform;
 		Transform rt = GetTransform(pRootNodeName);
 		Transform tFinger = transform.parent.Find("Armature/base/hips/spine/ribs/shoulder_R/upper_arm_R/forearm_R/hand_R/palm_01_R/finger_index_01_R/finger_index_02_R");
-		Transform tHips = transform.parent.Find("Armature/base/hips/spine");
+		Transform tSpine = transform.parent.Find("Armature/base/hips/spine");
 
 		GameObject go_pipe = EffectManager.Create("Effect/Rina/RinasPipe", tFinger.position, Quaternion.identity);
 		go_pipe.transform.parent = tFinger;
@@ -38,7 +38,7 @@ public class ActionRinaReturnAttack : IActionBase
 		
 		yield return new WaitForSeconds(FrameToTime(15));
 
-		EffectManager.Create ("Effect/Common/Scratch/Scratch", tHips.position + 2f * Vector3.up, Quaternion.LookRotation (Vector3.up));
+		EffectManager.Create ("Effect/Common/Scratch/Scratch", tSpine.position + 2f * Vector3.up, Quaternion.LookRotation (Vector3.up));
 		EffectManager.Create ("Effect/Rina/BombRina", rt.position + 0.5f * Vector3.up, Quaternion.Euler (-90f, 0, 0));
 		
 		yield return new WaitForSeconds(FrameToTime(1));
@@ -51,7 +51,7 @@ public class ActionRinaReturnAttack : IActionBase
 		
 		yield return new WaitForSeconds(FrameToTime(3));
 		
-		EffectManager.Create ("Effect/Common/Scratch/Scratch", tHips.position - 3f * Vector3.up, Quaternion.LookRotation (-Vector3.up));
+		EffectManager.Create ("Effect/Common/Scratch/Scratch", tSpine.position - 3f * Vector3.up, Quaternion.LookRotation (-Vector3.up));
 		
 		yield return new WaitForSeconds(FrameToTime(2));
 		

@@ -31,7 +31,7 @@ public class ActionRinaRevive : IActionBase
 		Transform t = transform;
 		Transform rt = GetTransform(pRootNodeName);
 		Transform tFinger = transform.parent.Find("Armature/base/hips/spine/ribs/shoulder_R/upper_arm_R/forearm_R/hand_R/palm_01_R/finger_index_01_R/finger_index_02_R");
-		Transform tHips = transform.parent.Find("Armature/base/hips/spine");
+		Transform tSpine = transform.parent.Find("Armature/base/hips/spine");
 		
 		mAnimation.Play(Anim.name);
 
@@ -40,7 +40,7 @@ public class ActionRinaRevive : IActionBase
 		
 		yield return new WaitForSeconds(FrameToTime(1));
 		
-		Vector3 pos = tHips.position - 1.0f * Vector3.up;
+		Vector3 pos = tSpine.position - 1.0f * Vector3.up;
 		EffectManager.Create("Effect/Rina/BombRinaS", pos, Quaternion.LookRotation(t.up));
 		EffectManager.Create ("Effect/Common/Scratch/Scratch", pos, Quaternion.LookRotation (-Vector3.up));
 		
@@ -50,7 +50,7 @@ public class ActionRinaRevive : IActionBase
 		
 		Singleton<SoundPlayer>.instance.playSE("se_rna_attack_land", 0.7f);
 		
-		GameObject e_smoke = EffectManager.Create(EffectManager.EffectType.SmokeAround, tHips.position, Quaternion.LookRotation(t.up));
+		GameObject e_smoke = EffectManager.Create(EffectManager.EffectType.SmokeAround, tSpine.position, Quaternion.LookRotation(t.up));
 		e_smoke.particleSystem.startSize *= 1.0f;
 		e_smoke.transform.localScale *= 1.5f;
 		

@@ -22,13 +22,13 @@ public class ActionRinaSenseDamage : IActionBase
 		
 		Transform t = transform;
 		Transform rt = GetTransform(pRootNodeName);
-		Transform tHips = transform.parent.Find("Armature/base/hips/spine");
+		Transform tSpine = transform.parent.Find("Armature/base/hips/spine");
 		
 		mAnimation.Play(Anim.name);
 
 		yield return new WaitForSeconds(FrameToTime(6));
 
-		EffectManager.Create ("Effect/Common/Scratch/Scratch", tHips.position + 2f * Vector3.up, Quaternion.LookRotation (Vector3.up));
+		EffectManager.Create ("Effect/Common/Scratch/Scratch", tSpine.position + 2f * Vector3.up, Quaternion.LookRotation (Vector3.up));
 		EffectManager.Create ("Effect/Rina/BombRina", rt.position + 0.5f * Vector3.up, Quaternion.Euler (-90f, 0, 0));
 		
 		yield return new WaitForSeconds(FrameToTime(1));
@@ -43,7 +43,7 @@ public class ActionRinaSenseDamage : IActionBase
 
 		yield return new WaitForSeconds(FrameToTime(1));
 		
-		EffectManager.Create ("Effect/Common/Scratch/Scratch", tHips.position - 3f * Vector3.up, Quaternion.LookRotation (-Vector3.up));
+		EffectManager.Create ("Effect/Common/Scratch/Scratch", tSpine.position - 3f * Vector3.up, Quaternion.LookRotation (-Vector3.up));
 		
 		GameObject e_smoke = EffectManager.Create(EffectManager.EffectType.SmokeAround, t.position, Quaternion.LookRotation(t.up));
 		e_smoke.particleSystem.startSize *= 1.0f;

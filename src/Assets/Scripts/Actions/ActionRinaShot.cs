@@ -28,7 +28,7 @@ public class ActionRinaShot : IActionBase
 		
 		Transform t = transform;
 		Transform tFinger = transform.parent.Find("Armature/base/hips/spine/ribs/shoulder_L/upper_arm_L/forearm_L/hand_L/palm_01_L/finger_index_01_L/finger_index_02_L");
-		Transform tHips = transform.parent.Find("Armature/base/hips/spine");
+		Transform tSpine = transform.parent.Find("Armature/base/hips/spine");
 		
 		mAnimation.Play(Anim.name);
 
@@ -59,7 +59,7 @@ public class ActionRinaShot : IActionBase
 			{
 				for (int j = 0; j < 12 / pTargets.Count; ++j)
 				{
-					GameObject e_shot = EffectManager.Create("Effect/Rina/RinaShot1", tHips.parent.position, Quaternion.LookRotation(t.up));
+					GameObject e_shot = EffectManager.Create("Effect/Rina/RinaShot1", tSpine.parent.position, Quaternion.LookRotation(t.up));
 					EffectRinaShot1 sc_shot = e_shot.GetComponent<EffectRinaShot1>();
 					
 					sc_shot.AttackTarget = target;
@@ -73,7 +73,7 @@ public class ActionRinaShot : IActionBase
 
 		Destroy (m_pipe);
 
-		EffectManager.Create ("Effect/Common/Cut/CutRinaSpin", tHips.transform.position, Quaternion.LookRotation (t.forward));
+		EffectManager.Create ("Effect/Common/Cut/CutRinaSpin", tSpine.transform.position, Quaternion.LookRotation (t.forward));
 		
 		yield return new WaitForSeconds(FrameToTime(21));
 		EffectManager.Create (EffectManager.EffectType.SmokeAround, t.position, Quaternion.LookRotation (t.up));

@@ -30,7 +30,7 @@ public class ActionRinaShot2 : IActionBase
 		Transform rt = GetTransform (pRootNodeName);
 		
 		Transform tFinger = transform.parent.Find("Armature/base/hips/spine/ribs/shoulder_L/upper_arm_L/forearm_L/hand_L/palm_01_L/finger_index_01_L/finger_index_02_L");
-		Transform tHips = transform.parent.Find("Armature/base/hips/spine");
+		Transform tSpine = transform.parent.Find("Armature/base/hips/spine");
 		
 		mAnimation.Play(Anim.name);
 
@@ -72,7 +72,7 @@ public class ActionRinaShot2 : IActionBase
 				for (int j = 0; j < 12 / pTargets.Count; ++j)
 				{
 					Vector3 dir = t.forward + 0.333f * t.up;
-					GameObject e_shot = EffectManager.Create("Effect/Rina/RinaHand", tHips.parent.position, Quaternion.LookRotation(dir));
+					GameObject e_shot = EffectManager.Create("Effect/Rina/RinaHand", tSpine.parent.position, Quaternion.LookRotation(dir));
 					RinaHand sc_shot = e_shot.GetComponent<RinaHand>();
 					
 					sc_shot.AttackTarget = target;
