@@ -34,13 +34,13 @@ public class ActionRinaDead : IActionBase
 		pTargetDistanceBase = 7.0f;
 		
 		Transform t = iObject.transform;
-		Transform tHips = base.transform.parent.Find("Armature/base");
+		Transform tBase = base.transform.parent.Find("Armature/base");
 
 		mAnimation.Play(AnimClip.name);
 		
 		yield return new WaitForSeconds(FrameToTime(1));
 		
-		Vector3 pos = tHips.position - 1.0f*Vector3.up;
+		Vector3 pos = tBase.position - 1.0f*Vector3.up;
 		EffectManager.Create("Effect/Common/Futaba/FutabaDead", pos, Quaternion.LookRotation(Vector3.up));
 		GameObject fader = EffectManager.Create(EffectManager.EffectType.EffectEnemyABColorChanger, base.transform.position);
 		EffectEnemyABColorChanger changer = fader.GetComponent<EffectEnemyABColorChanger>();

@@ -24,13 +24,13 @@ public class ActionRinaSenseDead : IActionBase
 		pTargetDistanceBase = 7.0f;
 		
 		Transform t = iObject.transform;
-		Transform tHips = transform.parent.Find("Armature/base");
+		Transform tBase = transform.parent.Find("Armature/base");
 		
 		mAnimation.Play(AnimClip.name);
 
 		yield return new WaitForSeconds(FrameToTime(1));
 
-		Vector3 pos = tHips.position - 0 * Vector3.up;
+		Vector3 pos = tBase.position - 0 * Vector3.up;
 		EffectManager.Create("Effect/Common/Futaba/FutabaDead", pos, Quaternion.LookRotation(Vector3.up));
 		
 		GameObject fader = EffectManager.Create(EffectManager.EffectType.EffectEnemyABColorChanger, transform.position);
