@@ -38,7 +38,7 @@ public class BossAttackExec : IActionBase {
 
         // ground spike
         for (int i = 0; i < 3; ++i) {
-            Vector3 needle_pos = tEye.position + t.forward * (float)i * 1.5f;
+            Vector3 needle_pos = tEye.position + t.forward * i * 1.5f;
             needle_pos.y = 0.0f;
 
             EffectManager.Create("Effect/Boss/GroundNeedle", needle_pos, Quaternion.LookRotation(Vector3.up));
