@@ -70,8 +70,7 @@ public class ActionAttackCharge : IActionBase
 		for( int i = 0; i < 20; ++i )
 		{
 			Vector3 center = 0.25f * ( tArmL.position + tArmR.position + tLegL.position + tLegR.position );
-			Vector3 pos = center;
-			m_effectBursts.Add( EffectManager.Create( "Effect/Rin/KemuriBurstCharge/KemuriBurstCharge", pos, UnityEngine.Random.rotation ) );
+			m_effectBursts.Add( EffectManager.Create( "Effect/Rin/KemuriBurstCharge/KemuriBurstCharge", center, UnityEngine.Random.rotation ) );
 		}
 
 		yield return new WaitForSeconds( FrameToTime( 10 ) );
