@@ -144,8 +144,7 @@ public class BossDead : IActionBase {
     }
 
     public override void End() {
-        UnityEngine.Object go = GetComponent<BossDeadTransformer>();
-        Destroy(go);
+        Destroy(GetComponent<BossDeadTransformer>());
         Destroy(m_emitter);
         Destroy(m_ground);
         
