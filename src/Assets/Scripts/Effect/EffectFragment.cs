@@ -27,9 +27,9 @@ public class EffectFragment : MonoBehaviour
 
 		float angle = Random.Range(AngleRange.x, AngleRange.y) * Mathf.Deg2Rad;
 		float velo = Random.Range(VelRange.x, VelRange.y);
-		float s = Mathf.Cos(angle);
-		float c = Mathf.Sin(angle);
-		m_vel = velo * (s * transform.forward + c * transform.up);
+		float c = Mathf.Cos(angle);
+		float s = Mathf.Sin(angle);
+		m_vel = velo * (c * transform.forward + s * transform.up);
 		m_elapsed = 0;
 		m_torque = Random.onUnitSphere * Random.Range(TorqueVelRange.x, TorqueVelRange.y);
 	}
