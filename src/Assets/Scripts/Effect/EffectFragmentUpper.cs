@@ -22,10 +22,10 @@ public class EffectFragmentUpper : MonoBehaviour
 		int index = Random.Range(0, Models.Length);
 		float angle = Random.Range(0.0f, 360.0f) * Mathf.Deg2Rad;
 		float velo = Random.Range(VelRange.x, VelRange.y);
-		float s = Mathf.Cos(angle);
-		float c = Mathf.Sin(angle);
+		float c = Mathf.Cos(angle);
+		float s = Mathf.Sin(angle);
 		float radius = Random.Range(RadiusRange.x, RadiusRange.y);
-		Vector3 tmpPosition = transform.position + radius * (s * transform.right + c * transform.up);
+		Vector3 tmpPosition = transform.position + radius * (c * transform.right + s * transform.up);
 
 		GameObject obj = (GameObject)GameObject.Instantiate(Models[index], transform.position, Random.rotation);
 		obj.transform.parent = transform;
