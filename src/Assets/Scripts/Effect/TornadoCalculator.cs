@@ -14,13 +14,13 @@ public class TornadoCalculator : MonoBehaviour {
 
 		var p = iTrans.position;
 		var r = Mathf.Lerp( RadiusRange.x, RadiusRange.y, iT );
-		var remain = r * Mathf.Sin( timeOfCycle * Mathf.PI * 2 );
+		var sideOffset = r * Mathf.Sin( timeOfCycle * Mathf.PI * 2 );
 		var height = iT * TopHeight;
-		var cycle = r * Mathf.Cos( timeOfCycle * Mathf.PI * 2 );
+		var forwardOffset = r * Mathf.Cos( timeOfCycle * Mathf.PI * 2 );
 		var newPos = p
 			+ height * iTrans.up
-			+ cycle * iTrans.forward
-			+ remain * iTrans.right;
+			+ forwardOffset * iTrans.forward
+			+ sideOffset * iTrans.right;
 		return newPos;
 	}
 
