@@ -23,15 +23,15 @@ public class BossEffectChargeThunder : MonoBehaviour
     {
         for(int i = 0;i<t.childCount;++i)
         {
-            Transform tt = t.GetChild(i);
-            if(tt.name.Equals(iName))
+            Transform child = t.GetChild(i);
+            if(child.name.Equals(iName))
             {
-                return tt;
+                return child;
             }
-            Transform ttt = GetTransform(tt, iName);
-            if(ttt != null)
+            Transform found = GetTransform(child, iName);
+            if(found != null)
             {
-                return ttt;
+                return found;
             }
         }
         return null;
