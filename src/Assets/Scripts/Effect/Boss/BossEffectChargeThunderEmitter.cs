@@ -26,9 +26,9 @@ public class BossEffectChargeThunderEmitter : MonoBehaviour {
         for (int i = 0; i < EmitNum; ++i)
         {
             GameObject go = (GameObject)Instantiate(Effect, Vector3.zero, Quaternion.identity);
-            BossEffectChargeThunder tt = go.GetComponentInChildren<BossEffectChargeThunder>();
-            tt.Target = Target;
-            tt.EndName = "EyeMove";
+            BossEffectChargeThunder thunder = go.GetComponentInChildren<BossEffectChargeThunder>();
+            thunder.Target = Target;
+            thunder.EndName = "EyeMove";
         }
 	}
 }
