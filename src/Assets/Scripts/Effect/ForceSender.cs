@@ -50,11 +50,11 @@ public class ForceSender : MonoBehaviour {
 
 		float rate = Mathf.Sin( Mathf.PI * ( mFreqDeltaTime / mFreqEndTime ) );
 
-		float rate2 = ( rFor * Time.deltaTime ) * rate;
+		float frameForce = ( rFor * Time.deltaTime ) * rate;
 
 		Vector3 rDir = -transform.forward;
 		rDir = transform.TransformDirection (Dir);
-		rDir *= rate2;
+		rDir *= frameForce;
 
 		// 保留中これは揺れとはベクトルの向首官が違う
 		Vector3 sub = mLastPos - transform.position;
