@@ -54,15 +54,13 @@ public class ForceSender2 : MonoBehaviour {
 
 		float rFor = Force + Random.Range (-ForceRandomAdd , ForceRandomAdd);
 
-		float rate2 = rFor ;
-
 		Vector3 rDir = Dir;
 
 
 		rDir += Random.onUnitSphere * Random.Range( RandomDirRange.x , RandomDirRange.y );
 		rDir.Normalize ();
 
-		rDir *= rate2;
+		rDir *= rFor;
 
 		int count = 0;
 		foreach (Rigidbody r in Targets) {
