@@ -47,8 +47,7 @@ public class ForceManager : MonoBehaviour
             return;
         }
         CForceParam cfp = mList[mList.Count-1];
-        float deltaTime = Time.deltaTime;
-        mElapsed += deltaTime;
+        mElapsed += Time.deltaTime;
         float t = mElapsed / ChangeTime;
         mForce = Mathf.Lerp(mForce, cfp.Force, t);
         GameObject[] gos = GameObject.FindGameObjectsWithTag("ForceSender");
