@@ -36,11 +36,10 @@ public class ForceSender2 : MonoBehaviour {
 		if (Targets == null) {
 			return;
 		}
-		float deltaTime = Time.deltaTime;
 
 		dLastAddForce = Vector3.zero;
 
-		mDeltaTime += deltaTime;
+		mDeltaTime += Time.deltaTime;
 
 		if (mDeltaTime >= mEndTime) {
 			restart();
