@@ -12,8 +12,7 @@ public class BossEffectDeadEmitter : MonoBehaviour
 	}
     public void EmitOne()
     {
-        Transform trans = transform;
-        Vector3 vCenter = trans.position;
+        Vector3 vCenter = transform.position;
         Vector3 vRand = Random.insideUnitSphere * Random.Range(SparkRadiusRange.x, SparkRadiusRange.y);
 
         Instantiate(SparkEffect, vCenter + vRand, Random.rotation);
