@@ -41,7 +41,7 @@ public class EffectBirthRitsu : MonoBehaviour
 				pos.y = 0;
 				float rndsize = UnityEngine.Random.Range(0.25f, 1.0f);
 				float life = UnityEngine.Random.Range(1.0f, 3.0f);
-				Circle.Emit(workPos + pos, Vector3.zero, rndsize, life, (Color32)Circle.startColor);
+				Circle.Emit(workPos + pos, Vector3.zero, rndsize, life, Circle.startColor);
 			}
 		}
 
