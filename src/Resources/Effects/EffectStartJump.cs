@@ -28,9 +28,9 @@ public class EffectStartJump : MonoBehaviour {
 		float deltaOld = mDelta;
 		mDelta += Time.deltaTime;
 
-		float tttcTime = 0.5f;
+		float convergenceTime = 0.5f;
 
-		if( deltaOld < tttcTime && tttcTime <= mDelta )
+		if( deltaOld < convergenceTime && convergenceTime <= mDelta )
 		{
 			Convergence.emissionRate = 0;
 		}
