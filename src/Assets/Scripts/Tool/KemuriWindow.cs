@@ -51,7 +51,7 @@ public class KemuriWindow : MonoBehaviour {
 
 	Rect GetButtonRect( int iIndex ) {
 		var rect = new Rect( ScaledPos.x, ScaledPos.y, ScaledButtonSize.x, ScaledButtonSize.y );
-		rect.y += ( ( (float)iIndex ) * ( ScaledButtonSize.y + ScaledOffsetY ) );
+		rect.y += ( iIndex * ( ScaledButtonSize.y + ScaledOffsetY ) );
 		return rect;
 	}
 
