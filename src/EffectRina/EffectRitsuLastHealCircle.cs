@@ -45,8 +45,7 @@ public class EffectRitsuLastHealCircle : MonoBehaviour {
 		mElapsed += dt;
 		float t = Mathf.Min(mElapsed/LifeTime, 1f);
 		
-		Color end_color = EndColor;
-		Color dest_color = Color.Lerp(mColorOrg, end_color, t);
+		Color dest_color = Color.Lerp(mColorOrg, EndColor, t);
 		mParticle.startColor = dest_color;
 		
 		if(mElapsed < 2f) {
