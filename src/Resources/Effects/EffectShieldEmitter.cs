@@ -39,10 +39,10 @@ public class EffectShieldEmitter : MonoBehaviour {
 		{
 			float t = delta * i;
 			Vector3 vec = new Vector3( Mathf.Cos( t ), 0, Mathf.Sin( t ) );
-			for( int y = 0; y < 3; y++ )
+			for( int axis = 0; axis < 3; axis++ )
 			{
-				vec[y] *= EmitArea.e[y] * 1.25f;
-				vec[y] = Mathf.Clamp( vec[y], -EmitArea.e[y], EmitArea.e[y] );
+				vec[axis] *= EmitArea.e[axis] * 1.25f;
+				vec[axis] = Mathf.Clamp( vec[axis], -EmitArea.e[axis], EmitArea.e[axis] );
 			}
 			pos[i] = vec;
 		}
