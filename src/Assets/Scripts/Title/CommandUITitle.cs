@@ -191,22 +191,22 @@ public class MI_Tweet : CMenuItem
 
     public override void OnExec()
     {
-        string format = string.Empty;
+        string tweet = string.Empty;
         GameResult res = GlobalParam.Inst.Result;
         if (GlobalParam.Inst.IsPerfect())
         {
-            format = string.Format(Message.Get(Message.Type.TweetPerfect), res.TryCount);
+            tweet = string.Format(Message.Get(Message.Type.TweetPerfect), res.TryCount);
         }
         else if (GlobalParam.Inst.Result.IsClear)
         {
-            format = string.Format(Message.Get(Message.Type.TweetClear), res.TryCount,res.Survivors);
+            tweet = string.Format(Message.Get(Message.Type.TweetClear), res.TryCount,res.Survivors);
         }
         else
         {
-            format = string.Format(Message.Get(Message.Type.TweetLose), res.TryCount,res.Stage+1);
+            tweet = string.Format(Message.Get(Message.Type.TweetLose), res.TryCount,res.Stage+1);
         }
 
-        Application.OpenURL("http://twitter.com/intent/tweet?text="+WWW.EscapeURL(format));
+        Application.OpenURL("http://twitter.com/intent/tweet?text="+WWW.EscapeURL(tweet));
 
     }
 };
