@@ -70,17 +70,17 @@ public class FadeMask : MonoBehaviour
 
     public void Fade(FadeType iType, SpeedType iSpeed)
     {
-        float speed = 0;
+        float fadeTime = 0;
         switch (iSpeed)
         {
             case SpeedType.Normal:
-                speed = FadeTimeNormal;
+                fadeTime = FadeTimeNormal;
                 break;
             case SpeedType.Fast:
-                speed = FadeTimeFast;
+                fadeTime = FadeTimeFast;
                 break;
         }
-        Fade(iType, speed);
+        Fade(iType, fadeTime);
     }
 
     public void ForceEnd()
