@@ -351,10 +351,10 @@ public class CommandUI : MonoBehaviour
 
         // アニメーションはScaleで動いているのでリサイズは出きない
 
-        UIWidget target = BGTrans.GetComponent<UIWidget>();
-        Vector4 tmp = target.drawingDimensions;
+        UIWidget bgWidget = BGTrans.GetComponent<UIWidget>();
+        Vector4 dimensions = bgWidget.drawingDimensions;
 
-        target.SetDimensions((int)(tmp.z), (int)RowHeight * viewTexts.Count);
+        bgWidget.SetDimensions((int)(dimensions.z), (int)RowHeight * viewTexts.Count);
 
         animation.Play("Open");
         maViewTexts = viewTexts.ToArray();
