@@ -337,15 +337,15 @@ public class CommandUI : MonoBehaviour
             Labels[i].text = string.Format("{0}", viewTexts[i].show);
             Labels[i].transform.parent.gameObject.SetActive(true);
 
-            UIButtonColor tmpColor = Labels[i].transform.parent.GetComponent<UIButtonColor>();
+            UIButtonColor buttonColor = Labels[i].transform.parent.GetComponent<UIButtonColor>();
             // 選択できる
             if (viewTexts[i].enable == EnableType.Enable)
             {
-                tmpColor.hover = new Color(0.05882353f, 0.77254903f, 0.21176471f, 1f);
+                buttonColor.hover = new Color(0.05882353f, 0.77254903f, 0.21176471f, 1f);
             }
             else
             {
-                tmpColor.hover = tmpColor.disabledColor;
+                buttonColor.hover = buttonColor.disabledColor;
             }
         }
 
