@@ -138,9 +138,9 @@ public class CSeqThanks : MonoBehaviour
                 
                 Vector2 size = NGUIText.CalculatePrintedSize(text);
                 /// 1文字当たりの幅を取る
-                float spaceWidth = size.x / text.Length;
+                float charWidth = size.x / text.Length;
 
-                float posX = spaceWidth * showChar -size.x / 2;
+                float posX = charWidth * showChar -size.x / 2;
 
                 Vector3 childPos = new Vector3(posX, 0f, 0f);
 
