@@ -127,13 +127,13 @@ public class CSeqThanks : MonoBehaviour
             // 感謝メッセージの表示
             float per = Mathf.Min(1,(mElapsed-TextTime)/TextShowingTime);
             string  text = Message.Get(Message.Type.ThanksMessage);
-            string tmp = string.Empty;
+            string shownText = string.Empty;
             int showChar = (int)(text.Length * per);
 
             if ( mShowCharNum != showChar && showChar - 1 < text.Length && text[showChar-1] != ' ' )
             {
                 /// タイプライター演出
-                GameObject tmpObj = NGUITools.AddChild(ThanksLabel.gameObject, TextShowEffect);
+                GameObject effectObj = NGUITools.AddChild(ThanksLabel.gameObject, TextShowEffect);
                 ThanksLabel.UpdateNGUIText();
                 
                 Vector2 size = NGUIText.CalculatePrintedSize(text);
@@ -144,17 +144,17 @@ public class CSeqThanks : MonoBehaviour
 
                 Vector3 childPos = new Vector3(posX, 0f, 0f);
 
-                tmpObj.transform.localPosition = childPos;
+                effectObj.transform.localPosition = childPos;
             }
-            tmp = text.Substring(0,showChar);
+            shownText = text.Substring(0,showChar);
             // halfspaceで穴埋めする
 
             //　editorでセットした感謝メッセージの文字数から遠ざからないように文字数に対してHalfSpaceでの穴を埋める
             for (int i = showChar; i < text.Length;i++ )
             {
-                tmp += " ";
+                shownText += " ";
             }
-            ThanksLabel.text = tmp;
+            ThanksLabel.text = shownText;
             mShowCharNum = showChar;
         }
 	   
