@@ -79,7 +79,7 @@ public class RitsuLogLine : MonoBehaviour
 
 		if ( mDamage > 0 )
 		{
-			bool flg = false;
+			bool inTag = false;
 			StringBuilder sb = new StringBuilder();
 			int leng = mLabel.text.Length;
 			for ( int i = 0 ; i < leng ; i++ )
@@ -88,13 +88,13 @@ public class RitsuLogLine : MonoBehaviour
 				switch ( c )
 				{
 				case '[' :
-					flg = true;
+					inTag = true;
 					break;
 				case ']' :
-					flg = false;
+					inTag = false;
 					break;
 				default:
-					if ( !flg )
+					if ( !inTag )
 					{
 						if ( mDamage * 0.5f < Random.value )
 						{
