@@ -38,8 +38,8 @@ public class Dialog : MonoBehaviour {
 			t = mElapsed/OpenTime;
 			if ( t > 1.0f )
 			{
-				float time = (mElapsed - OpenTime)/TextFadeInTime;
-				TheContentPanel.alpha = time;
+				float alpha = (mElapsed - OpenTime)/TextFadeInTime;
+				TheContentPanel.alpha = alpha;
 			}
 			break;
 		case State.Close:
